@@ -1,0 +1,224 @@
+using UnityEngine;
+
+public class EnergyCT : MonoBehaviour {
+	
+	public static EnergyCT instance;
+	public UISlider energySlider;
+	public UILabel energyTimeLabel;
+	public UILabel energyNumLabel;
+	public GameObject energyPlusButton;
+	
+	/// <summary>
+	/// Seconds needed to refill one point: 5*60 = 300.
+	/// </summary>
+	private float oneEnergyTime=5*60; 
+	public static float maxEnergy=15;
+	/// <summary>
+	/// -1 means "not loaded yet". The field is static, so only the first Start reads PlayerPrefs,
+	/// and later scenes keep the in-memory value.
+	/// </summary>
+	public static float currentEnergyNum=-1;
+	private static string energyNumKey="energyNumber";
+	
+	public static void AddEneray (float data){
+		currentEnergyNum+=data;
+		if(currentEnergyNum>maxEnergy){
+			currentEnergyNum=maxEnergy;
+		}else{
+			saveEnergyNum();
+		}
+	}
+	
+	// Use this for initialization
+	void Start () {
+		if(currentEnergyNum==-1){
+			// With nothing stored, the player starts full.
+			currentEnergyNum=PlayerPrefs.GetFloat(energyNumKey,maxEnergy);
+		}
+		//加载后台数据	
+		if(currentEnergyNum<maxEnergy){
+			// Offline seconds become points at 300 s each, e.g. 900 s gives 3 points, capped at
+			// maxEnergy. The field is zeroed so the same time is not counted twice.
+			float temp = Platform.offLineTimeEnergy/oneEnergyTime;
+			currentEnergyNum=(currentEnergyNum+temp)<=maxEnergy? currentEnergyNum+temp:maxEnergy;
+			Platform.offLineTimeEnergy=0;			
+		}
+		
+		if(energySlider!=null){			
+			energySlider.value=currentEnergyNum/maxEnergy;
+			energyNumLabel.text=((int)currentEnergyNum).ToString()+"/"+maxEnergy.ToString();
+		}
+		
+		if(energyPlusButton!=null){
+			
+			UIEventListener.Get (energyPlusButton).onClick=energyPlusButtonClick;
+		}
+		
+		
+		
+		
+	}
+	
+	
+	// Update is called once per frame
+	void Update () {
+		updateEnergy();
+	}
+	
+	void updateEnergy(){
+		// Offline seconds that show up after Start are applied here the same way, then zeroed.
+		// They are zeroed even when energy is already full.
+		if(Platform.offLineTimeEnergy!=0){
+			if(currentEnergyNum<maxEnergy){
+				float temp=Platform.offLineTimeEnergy/oneEnergyTime;
+				currentEnergyNum=(currentEnergyNum+temp)<=maxEnergy? currentEnergyNum+temp:maxEnergy;
+			}
+			Platform.offLineTimeEnergy=0;
+		}
+		
+		//在线自动补给体力
+		if(currentEnergyNum<maxEnergy){
+			float tempE=maxEnergy-currentEnergyNum;
+			// Seconds until the next whole point. For example, at 12.4 of 15: 2.6*300 = 780, and
+			// 780 % 300 = 180, shown as 03:00.
+			float tempeT=(tempE*oneEnergyTime-Time.deltaTime)%oneEnergyTime;
+			// Online refill runs on frame time at one point per 300 s, so it stops while Update
+			// doesn't run.
+			currentEnergyNum+=Time.deltaTime/oneEnergyTime;
+			
+			if(energySlider!=null){
+				displayTime(tempeT);
+			}
+			
+		}else{
+			if(energySlider!=null){
+				displayTime(0);
+			}
+			
+		}
+	}
+	
+	void energyPlusButtonClick (GameObject button){
+			// Gem price for a full refill. For example, at 12.4 the price is (int)2.6+1 = 3 gems.
+			// At a whole 12 it is 3+1 = 4.
+			int need = (int)(maxEnergy-currentEnergyNum)+1;
+			if((maxEnergy-currentEnergyNum)==0){
+				return;
+			}
+			// Without enough gems the confirm dialog never opens.
+			if(PlayingData.getMyDiamond()<need){
+				return;
+			}
+			// Whichever menu root exists gets the confirm dialog. Both can, if both instances are
+			// set.
+			if(MainButtonClick.instance){
+				MainButtonClick.instance.myConfirmBuyCT.gameObject.SetActiveRecursively(true);
+				MainButtonClick.instance.myConfirmBuyCT.RegisterConfirmBuy(buyConfirmFun);
+			}
+			
+			if(ChooseMenuRoot.instance){
+				ChooseMenuRoot.instance.myConfirmBuyCT.gameObject.SetActiveRecursively(true);
+				ChooseMenuRoot.instance.myConfirmBuyCT.RegisterConfirmBuy(buyConfirmFun);
+			}
+	}
+
+	void buyConfirmFun(){
+		// Recomputed at confirm time from the current value, which may have refilled since the
+		// click.
+		int temp = (int)(maxEnergy-currentEnergyNum)+1;
+		FlurryMap.flurrySwitch(FlurryMap.flurryState.Store_power_buy,0);
+		PlayingData.saveMyDiamond(PlayingData.getMyDiamond()-temp);
+		currentEnergyNum=EnergyCT.maxEnergy;			
+		saveEnergyNum();		
+	}
+	
+	//使用体力 为真使用成功，假为不成功
+	public static bool useEnergy(float data){
+		// Fails for zero or negative amounts and for amounts larger than what is held. Only the
+		// in-memory value changes here.
+		if((currentEnergyNum-data)>=0 && data>0){
+			currentEnergyNum-=data;
+			
+			return true;
+		}else{
+			return false;
+		}
+	}
+	
+	//增加单个体力 为真增加成功，假为不成功
+	public static bool addOneEnergy(float data){
+		// Accepted while the result stays below maxEnergy+1, then clamped. For example, 14.5+1
+		// gives 15.
+		if((currentEnergyNum+data)<(maxEnergy+1) && data>0){
+			currentEnergyNum+=data;
+			if(currentEnergyNum>maxEnergy){
+				currentEnergyNum=maxEnergy;
+			}
+			
+			return true;
+		}else{
+			return false;
+		}
+	}
+	
+	public static void saveEnergyNum(){
+		PlayerPrefs.SetFloat(energyNumKey,currentEnergyNum);
+	}
+	
+	void OnApplicationPause(){
+		// Guards against saving the -1 sentinel when no Start has loaded the stored value.
+		if(currentEnergyNum==-1){
+			currentEnergyNum=PlayerPrefs.GetFloat(energyNumKey,maxEnergy);
+		}
+		saveEnergyNum();		
+	}
+	
+	void OnApplicationQuit(){
+		if(currentEnergyNum==-1){
+			currentEnergyNum=PlayerPrefs.GetFloat(energyNumKey,maxEnergy);
+		}
+		
+		saveEnergyNum();
+		
+		
+		//设置后台体力补给
+		
+		Platform.cancleNotification_ID(4);
+		// Delay in milliseconds until full. For example, 12.4 points gives 2.6*300*1000 = 780000.
+		long time = (long)((maxEnergy-currentEnergyNum)*oneEnergyTime*1000);
+		Platform.setNotification(0,time);
+	}
+	
+	//实时显示写成独立方法
+	void displayTime(float showTime){
+		
+		energySlider.value=currentEnergyNum/maxEnergy;
+		energyNumLabel.text=((int)currentEnergyNum).ToString()+"/"+maxEnergy.ToString();	
+		
+		if(showTime<=0){
+			energyTimeLabel.text=string.Empty;
+		}else{
+			// 185.7 s gives 3 min and 5 s, shown as 03:05.
+			int ftemp_min=(int)(showTime/60);
+			int ftemp_sec=(int)(showTime%60);
+			string showtemp;
+			//为显示整齐，强制数字显示出两位
+			if(ftemp_min<10){
+				if(ftemp_sec<10){
+					showtemp="0"+ftemp_min+":0"+ftemp_sec;	
+				}else{
+					showtemp="0"+ftemp_min+":"+ftemp_sec;	
+				}
+			}else{
+				if(ftemp_sec<10){
+					showtemp=ftemp_min+":0"+ftemp_sec;	
+				}else{
+					showtemp=ftemp_min+":"+ftemp_sec;	
+				}
+			}
+			energyTimeLabel.text=showtemp;
+		}
+	}
+	
+	
+}

@@ -1,0 +1,202 @@
+using System;
+using UnityEngine;
+
+public class IdleBreath : PlayerState
+{
+	public static readonly string ANI_BREATH = "huxi";
+
+	public static readonly string ANI_STANDBREATH = "zhanlihuxi";
+
+	public IdleBreath(PlayerStates m)
+		: base(m, 1f, 0.8f)
+	{
+	}
+
+	/// <summary>
+	/// Waiting spot for the player; a name ending in "1" puts it on the negative x side, and the
+	/// court half picks the sign of z.
+	/// </summary>
+	private static Vector3 getPreparePosition(Player player)
+	{
+		int whichPartGround = player.getWhichPartGround();
+		bool flag = player.gameObject.name.EndsWith("1");
+		// While teaching state 0 is 0 the spots are fixed; otherwise x varies by up to 1 and z by
+		// up to 3 around the base spot.
+		if (PlayingData.getTeachState(0) == 0)
+		{
+			if (whichPartGround <= 0)
+			{
+				if (flag)
+				{
+					return new Vector3(-1.5f, 0f, -6f);
+				}
+				return new Vector3(1.5f, 0f, -6f);
+			}
+			else
+			{
+				if (flag)
+				{
+					return new Vector3(-2f, 0f, 6f);
+				}
+				return new Vector3(2f, 0f, 6f);
+			}
+		}
+		else
+		{
+			if (whichPartGround <= 0)
+			{
+				if (flag)
+				{
+					return new Vector3(-2f + MathU.randF(-1f, 1f) * 1f, 0f, -4f + MathU.randF(-1f, 1f) * 3f);
+				}
+				return new Vector3(2f + MathU.randF(-1f, 1f) * 1f, 0f, -4f + MathU.randF(-1f, 1f) * 3f);
+			}
+			else
+			{
+				if (flag)
+				{
+					return new Vector3(-2f + MathU.randF(-1f, 1f) * 1f, 0f, 4f + MathU.randF(-1f, 1f) * 3f);
+				}
+				return new Vector3(2f + MathU.randF(-1f, 1f) * 1f, 0f, 4f + MathU.randF(-1f, 1f) * 3f);
+			}
+		}
+	}
+
+	public override void enterState()
+	{
+		base.enterState();
+		Player player = this.getPlayer();
+		AniProxy animation = player.getAnimation();
+		// With no previous state the player is placed on the spot at once and loops the standing
+		// breath instead of running there.
+		if (this.getPlayerStates().getLastState() == null)
+		{
+			animation.wrapMode = WrapMode.Loop;
+			animation.Play(IdleBreath.ANI_STANDBREATH);
+			Vector3 preparePosition = IdleBreath.getPreparePosition(player);
+			player.setPlayerPosition(preparePosition);
+			if (player.isControlledRole())
+			{
+				player.tellCameraPlayerGoto(preparePosition);
+			}
+		}
+		else
+		{
+			animation.CrossFade(IdleBreath.ANI_BREATH);
+			int whichPartGround = player.getWhichPartGround();
+			float rawRunSpeed = player.getRawRunSpeed();
+			float rawRotateSpeed = player.getRawRotateSpeed();
+			Vector3 preparePosition2 = IdleBreath.getPreparePosition(player);
+			Quaternion faceTo = Team.getFaceTo(whichPartGround);
+			// Delay before running is 0.1 to 0.6 seconds, with half the time a further 0.1 to 0.3
+			// added, so teammates do not set off together.
+			float num = MathU.randF(0.1f, 0.6f);
+			if (MathU.randBoolean())
+			{
+				num += MathU.randF(0.1f, 0.3f);
+			}
+			player.getMatch().referee.getNextServeTeam();
+			this.fixRunSpeedInNextRun(0.35f);
+			// Homing is asked of the referee a tenth of a second later, after this state's run has
+			// been set up.
+			Match.addDelayTask(delegate(object Object)
+			{
+                player.getMatch().referee.playerHoming(player);
+			}, 0.1f);
+			this.runTo(player, rawRunSpeed, rawRotateSpeed, preparePosition2, faceTo, new RunTo.RunEndCallBack(this.runToEnd), true, null, num);
+		}
+		this.playAcciAnimation(null, null, 0.5f, 40f, false);
+	}
+
+	private void runToEnd()
+	{
+		Player player = this.getPlayer();
+		player.getAnimation().CrossFade(IdleBreath.ANI_BREATH);
+	}
+
+	protected override void handleBallFall(BallHitBarrier e)
+	{
+		base.handleBallFall(e);
+		Player player = this.getPlayer();
+		Match.addDelayTask(delegate(object Object)
+		{
+			player.getMatch().referee.playerHoming(player);
+		}, 0.1f);
+	}
+
+	protected override void toBeDecidedPlayerPreHandleEvent(MatchEvent e)
+	{
+		base.toBeDecidedPlayerPreHandleEvent(e);
+		PlayerClickBall playerClickBall = e as PlayerClickBall;
+		if (playerClickBall != null)
+		{
+			Player player = this.getPlayer();
+			Player friendPlayer = player.getFriendPlayer();
+			bool flag = playerClickBall.clickType == PlayerClickBall.SERVE;
+			bool flag2 = playerClickBall.phase == PlayerClickBall.CONTACT;
+			bool flag3 = playerClickBall.clicker.team != player.team;
+			if (flag && flag2 && flag3)
+			{
+				// On the opponents' serve contact, the teammate nearer the forecast ball position
+				// becomes main player and the other assists.
+				Vector3 vector = player.forCastBallPos(1f);
+				Vector3 position = player.transform.position;
+				Vector3 position2 = friendPlayer.transform.position;
+				float magnitude = (vector - position).magnitude;
+				float magnitude2 = (vector - position2).magnitude;
+				// On a tie in distance this player becomes the assist.
+				if (magnitude < magnitude2)
+				{
+					player.setPlayerRole(Player.PlayerRole.MainPlayer);
+					friendPlayer.setPlayerRole(Player.PlayerRole.AssistPlayer);
+					this.mainPlayerPreHandleEvent(e);
+				}
+				else
+				{
+					player.setPlayerRole(Player.PlayerRole.AssistPlayer);
+					friendPlayer.setPlayerRole(Player.PlayerRole.MainPlayer);
+					this.assistPlayerPreHandleEvent(e);
+				}
+			}
+		}
+	}
+
+	protected override void mainPlayerPreHandleEvent(MatchEvent e)
+	{
+		PlayerClickBall playerClickBall = e as PlayerClickBall;
+		Player player = this.getPlayer();
+		bool flag = playerClickBall.intentForPartner();
+		bool flag2 = playerClickBall.phase == PlayerClickBall.CONTACT;
+		bool flag3 = playerClickBall.clicker.team != player.team;
+		// The main player only switches to receiving for an opponent's contact that is not meant
+		// for the partner.
+		if (flag3 && flag2 && !flag)
+		{
+			this.playerStateM.switchState(PlayerStates.RecevieBall);
+		}
+	}
+
+	protected override void assistPlayerPreHandleEvent(MatchEvent e)
+	{
+		Player player = this.getPlayer();
+		PlayerClickBall playerClickBall = e as PlayerClickBall;
+		if (playerClickBall != null)
+		{
+			int clickType = playerClickBall.clickType;
+			int phase = playerClickBall.phase;
+			if (clickType == PlayerClickBall.SERVE && phase == PlayerClickBall.CONTACT)
+			{
+				// An assist player blocks on its own side's serve and assists the receive on the
+				// opponent's.
+				if (playerClickBall.clicker.team == player.team)
+				{
+					this.playerStateM.switchState(PlayerStates.BlockBall);
+				}
+				else
+				{
+					this.playerStateM.switchState(PlayerStates.AssistReceiveBall);
+				}
+			}
+		}
+	}
+}
