@@ -115,7 +115,7 @@ public class MoveTo
         {
             UnityEngine.Vector3 destpos = dest;
             destpos.z = UnityEngine.Mathf.Clamp(destpos.z, 3.5f, float.MaxValue);  //相机最小不能小于 3.5
-            player.tellCameraPlayerGoto(dest);
+            player.tellCameraPlayerGoto(destpos);
         }
 
         return planRunTime + delayTime;

@@ -374,7 +374,7 @@ public class Player:MatchBehavior {
 			if(PlayingData.levelNumber >= 25) {
 				// When the opponent's country matches the chosen country, the levelOrder[19]
 				// outfit is used instead, so the two teams do not wear the same outfit.
-				if(PlayingData.levelOrder[PlayingData.quickNumber].Equals(PlayingData.countryList[PlayingData.getChooseCountry()].Split(GlobalDefine.Data_Little_Symbol)[0])) {
+				if(PlayingData.levelOrder[PlayingData.quickNumber].Split(GlobalDefine.Data_Little_Symbol)[0].Equals(PlayingData.countryList[PlayingData.getChooseCountry()].Split(GlobalDefine.Data_Little_Symbol)[0])) {
 					manClothObj.material.mainTexture = (Texture)Resources.Load("ManCloth/"+PlayingData.levelOrder[19].Split(GlobalDefine.Data_Little_Symbol)[0]);
 					womanClothObj.material.mainTexture = (Texture)Resources.Load("WomanCloth/"+PlayingData.levelOrder[19].Split(GlobalDefine.Data_Little_Symbol)[0]);
 				} else {
@@ -382,7 +382,7 @@ public class Player:MatchBehavior {
 					womanClothObj.material.mainTexture = (Texture)Resources.Load("WomanCloth/"+PlayingData.levelOrder[PlayingData.quickNumber].Split(GlobalDefine.Data_Little_Symbol)[0]);
 				}
 			}
-			else if(PlayingData.levelOrder[PlayingData.levelNumber].Equals(PlayingData.countryList[PlayingData.getChooseCountry()].Split(GlobalDefine.Data_Little_Symbol)[0])) {
+			else if(PlayingData.levelOrder[PlayingData.levelNumber].Split(GlobalDefine.Data_Little_Symbol)[0].Equals(PlayingData.countryList[PlayingData.getChooseCountry()].Split(GlobalDefine.Data_Little_Symbol)[0])) {
 				manClothObj.material.mainTexture = (Texture)Resources.Load("ManCloth/"+PlayingData.levelOrder[19].Split(GlobalDefine.Data_Little_Symbol)[0]);
 				womanClothObj.material.mainTexture = (Texture)Resources.Load("WomanCloth/"+PlayingData.levelOrder[19].Split(GlobalDefine.Data_Little_Symbol)[0]);
 			} else {
