@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// The "swipe to serve" prompt of the serve tutorial; it hides itself once the serve tutorial is done.
+/// </summary>
+public class TipToServe : MonoBehaviour {
+
+	public void showIfNeed () {
+		if (PlayingData.getTeachState(0) == 0) {
+			gameObject.SetActive(true);
+		}
+	}
+
+	void Update () {
+		if (PlayingData.getTeachState(0) != 0) {
+			gameObject.SetActive(false);
+		}
+	}
+}

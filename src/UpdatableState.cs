@@ -1,0 +1,7 @@
+/// <summary>
+/// A state that StateManager updates every frame while it is current.
+/// </summary>
+public interface UpdatableState
+{
+	void update();
+}

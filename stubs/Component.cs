@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine's Component and Behaviour: a part of a GameObject, with Unity 4's shortcut properties.
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal bool awoken;
+		internal bool started;
+		internal long serial = Engine.nextSerial();
+
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+
+		public override string name
+		{
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
+
+		public T GetComponent<T>()
+		{
+			return gameObject.GetComponent<T>();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return gameObject.GetComponentInChildren<T>();
+		}
+
+		public void SendMessage(string methodName, object value = null)
+		{
+			gameObject.SendMessage(methodName, value);
+		}
+
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+	}
+
+	public class Behaviour : Component
+	{
+		bool isEnabled = true;
+
+		/// <summary>Switching it on or off sends OnEnable or OnDisable when the object is active and awake.</summary>
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (value == isEnabled)
+					return;
+				isEnabled = value;
+				if (awoken && gameObject.activeInHierarchy && !Engine.building)
+					Engine.send(this, value ? "OnEnable" : "OnDisable");
+			}
+		}
+	}
+}

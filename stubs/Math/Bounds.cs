@@ -1,0 +1,29 @@
+// Stand-in for UnityEngine's Bounds: an axis-aligned box by its center and size.
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.size = size;
+		}
+
+		/// <summary>Half the size.</summary>
+		public Vector3 extents { get { return size * 0.5f; } }
+
+		public Vector3 min { get { return center - extents; } }
+
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 low = min;
+			Vector3 high = max;
+			return point.x >= low.x && point.x <= high.x && point.y >= low.y && point.y <= high.y && point.z >= low.z && point.z <= high.z;
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine's SphereCollider: a sphere shape of the given radius around center (object space).
+namespace UnityEngine
+{
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		public Vector3 center;
+
+		/// <summary>The sphere's center in the world; the object's rotation is ignored.</summary>
+		internal Vector3 worldCenter
+		{
+			get { return transform.position + Vector3.Scale(center, transform.lossyScale); }
+		}
+
+		/// <summary>The radius times the largest axis of the object's lossy scale, as Unity scales it.</summary>
+		internal float worldRadius
+		{
+			get
+			{
+				Vector3 scale = transform.lossyScale;
+				return radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+			}
+		}
+
+		public override Bounds bounds
+		{
+			get
+			{
+				float diameter = worldRadius * 2f;
+				return new Bounds(worldCenter, new Vector3(diameter, diameter, diameter));
+			}
+		}
+	}
+}
