@@ -5,11 +5,24 @@ public class UIPlayTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
 
-	/// <summary>Forward activates the target (this object when none is set), backward deactivates it.</summary>
+	/// <summary>Forward activates the target (this object when none is set), with all its children when none of them is active, as after SetActiveRecursively(false); backward deactivates it.</summary>
 	public void Play(bool forward)
 	{
 		GameObject target = tweenTarget != null ? tweenTarget : gameObject;
-		target.SetActive(forward);
+		Transform t = target.transform;
+		bool childrenHidden = t.childCount > 0;
+		for (int i = 0; i < t.childCount; i++)
+			childrenHidden = childrenHidden && !t.GetChild(i).gameObject.activeSelf;
+		if (forward && childrenHidden)
+			target.SetActiveRecursively(true);
+		else
+			target.SetActive(forward);
+	}
+
+	/// <summary>A click on its object plays it forward, NGUI's default trigger.</summary>
+	void OnClick()
+	{
+		Play(true);
 	}
 }
 
