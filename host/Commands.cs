@@ -22,6 +22,10 @@ public static class Commands {
 			return;
 		}
 		try {
+			if (words[0] == "swipe" || words[0] == "click" || words[0] == "send") {
+				// A touch reaches the game in a frame, after the Start of what has just been shown.
+				Engine.Frame();
+			}
 			switch (words[0]) {
 			case "wait":
 				Engine.Run(number(words[1]));

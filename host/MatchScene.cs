@@ -21,8 +21,8 @@ static class MatchScene {
 		match.manSkin = Make.textures("manSkin", 6);
 		match.womanSkin = Make.textures("womanSkin", 6);
 
-		match.redTeam = team("RedTeam", "PlayerR", 1, match);
-		match.blueTeam = team("BlueTeam", "PlayerB", -1, match);
+		match.redTeam = team("RedTeam", "PlayerR", 1);
+		match.blueTeam = team("BlueTeam", "PlayerB", -1);
 
 		match.referee = Make.add<Referee>(null, "Referee");
 		match.referee.transform.position = new Vector3(-5f, 0, 0);
@@ -47,12 +47,6 @@ static class MatchScene {
 		Make.add<EnergyCT>(null, "Energy");
 	}
 
-	static GameObject tip(GameObject parent, string name, string text) {
-		GameObject tip = Make.label(parent, name, text).gameObject;
-		tip.SetActive(false);
-		return tip;
-	}
-
 	static GameObject ground(string name, Vector3 size) {
 		BoxCollider box = Make.add<BoxCollider>(null, name);
 		box.size = size;
@@ -63,7 +57,7 @@ static class MatchScene {
 	/// <summary>
 	/// A team and its players name1 and name2, at their waiting spots on the half of that sign.
 	/// </summary>
-	static Team team(string name, string playerName, int half, Match match) {
+	static Team team(string name, string playerName, int half) {
 		Team team = Make.add<Team>(null, name);
 		team.player1 = player(team, playerName + "1", new Vector3(-2f, 0, 6f * half));
 		team.player2 = player(team, playerName + "2", new Vector3(2f, 0, 6f * half));
@@ -170,6 +164,15 @@ static class MatchScene {
 
 		Make.panel(root, "RateUI", false).AddComponent<RateUICT>().myGameUI = ui;
 		return ui;
+	}
+
+	/// <summary>
+	/// A tutorial prompt, hidden until TipToChoose shows it.
+	/// </summary>
+	static GameObject tip(GameObject parent, string name, string text) {
+		GameObject tip = Make.label(parent, name, text).gameObject;
+		tip.SetActive(false);
+		return tip;
 	}
 
 	/// <summary>

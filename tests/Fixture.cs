@@ -20,6 +20,9 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
 		Engine.Reset();
+		Scenes.Register();
+		Commands.quit = false;
+		UnityEngine.Random.InitState(1);
 		EnergyCT.currentEnergyNum = -1;
 		Platform.offLineTimeEnergy = 0;
 		Platform.setVideoNone = false;
@@ -32,6 +35,53 @@ public abstract class GameTest : IDisposable
 	protected string Output
 	{
 		get { return output.ToString(); }
+	}
+
+	/// <summary>
+	/// Types the lines as a user does at the host's prompt.
+	/// </summary>
+	protected static void Type(params string[] lines)
+	{
+		foreach (string line in lines)
+			Commands.Run(line);
+	}
+
+	/// <summary>
+	/// A match of that level for a player who has chosen a country, as the level chooser opens it.
+	/// </summary>
+	protected static Match StartMatch(int level)
+	{
+		PlayingData.setChooseCountry(2);
+		PlayingData.levelNumber = level;
+		Engine.LoadScene("Match");
+		return Get<Match>("Match");
+	}
+
+	/// <summary>
+	/// The object at path: the first live object named by its first part, then children by name.
+	/// </summary>
+	protected static GameObject Obj(string path)
+	{
+		string[] names = path.Split('/');
+		Transform found = Engine.Find(names[0]).transform;
+		for (int i = 1; i < names.Length; i++)
+			found = found.Find(names[i]);
+		return found.gameObject;
+	}
+
+	protected static T Get<T>(string path)
+	{
+		return Obj(path).GetComponent<T>();
+	}
+
+	protected static bool Shown(string path)
+	{
+		return Obj(path).activeInHierarchy;
+	}
+
+	protected static string Text(string path)
+	{
+		return Get<UILabel>(path).text;
 	}
 
 	public void Dispose()

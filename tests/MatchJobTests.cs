@@ -1,0 +1,98 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The match as a user plays it through the host: to its end, the first-match lessons, pause,
+/// resume, restart and leave, the rate dialog and the full-screen ad.
+/// </summary>
+public class MatchJobTests : GameTest
+{
+	[Fact]
+	public void MatchPlaysToItsEndAndPaysTheLoser()
+	{
+		PlayingData.saveFinishLevel(1);
+		StartMatch(1);
+
+		// Each rally starts with a touch; the user never hits, so the opponent takes every point.
+		for (int i = 0; i < 20 && !Shown("GameUI/FailPanel"); i++)
+			Type("wait 4", "swipe 0 200");
+		Type("wait 2");
+
+		Assert.True(Shown("GameUI/FailPanel/ButtonArea"));
+		Assert.Equal("5", Text("GameUI/OppoScore"));
+		Assert.Equal("1", Text("GameUI/OppoRound"));
+		Assert.Equal("x20", Text("GameUI/FailPanel/RewardNumber"));
+		Assert.Equal(20f, PlayerPrefs.GetFloat("myCoin"));
+		Assert.Equal(1, PlayingData.getAchievementCount(1));
+		Assert.Contains("Android: ShowAdmobs()", Output);
+	}
+
+	[Fact]
+	public void FirstMatchTeachesTheServe()
+	{
+		StartMatch(0);
+
+		Type("wait 4", "swipe 0 200", "wait 0.5");
+		Assert.True(Shown("GameUI/TipToServe"));
+		Type("swipe 0 200", "wait 0.5");
+
+		Assert.Equal(GameTeachState.YES_DO, PlayingData.getTeachState(0));
+		Assert.False(Shown("GameUI/TipToServe"));
+	}
+
+	[Fact]
+	public void PauseStopsTheGameUntilResumeHasHiddenThePanel()
+	{
+		StartMatch(1);
+
+		Type("wait 2", "click PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("GameUI/PausePanel"));
+
+		Type("send ResumeButton pauseGroupHide", "wait 0.3");
+		Assert.False(Shown("GameUI/PausePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		Type("wait 0.2");
+		Assert.Equal(1f, Time.timeScale);
+
+		Type("key Escape");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("GameUI/PausePanel"));
+	}
+
+	[Fact]
+	public void RestartSpendsEnergyAndQuitLeavesForTheLevelChooser()
+	{
+		StartMatch(1);
+		Type("wait 4", "swipe 0 200", "wait 6");
+		Assert.Equal("1", Text("GameUI/OppoScore"));
+
+		Type("click PauseButton", "send RestartButton restartGameTweenBegin", "send RestartButton restartGameTweenEnd", "wait 0.5");
+		Assert.Equal("0", Text("GameUI/OppoScore"));
+		Assert.False(Shown("GameUI/PausePanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(14f, EnergyCT.currentEnergyNum, 2);
+		Assert.Equal(14f, PlayerPrefs.GetFloat("energyNumber"), 2);
+
+		EnergyCT.currentEnergyNum = 0.5f;
+		Type("click PauseButton", "send RestartButton restartGameTweenBegin");
+		Assert.True(Shown("GameUI/NoEnergyUI/NoEnergyPanel"));
+
+		Type("send QuitButton quitPressed", "wait 0.2");
+		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
+	}
+
+	[Theory]
+	[InlineData("yesButtonClick", 1, "ChooseMenu")]
+	[InlineData("noButtonClick", 25, "MainMenu")]
+	public void RateDialogGoesOnAsTheWinsContinueButton(string button, int level, string scene)
+	{
+		StartMatch(level);
+		PlayingData.isChooseLevel = true;
+
+		Type("wait 0.1", "send RateUI " + button, "wait 0.2");
+
+		Assert.Equal(scene, Engine.CurrentScene);
+		Assert.Equal(level > 24, PlayingData.isChooseLevel);
+	}
+}
