@@ -184,11 +184,22 @@ public static class Commands {
 			if (bar != null) {
 				Console.WriteLine("  " + path(go) + " " + bar.value.ToString("0.00", CultureInfo.InvariantCulture));
 			}
-			if (go.GetComponent<UIPanel>() != null) {
+			if (go.GetComponent<UIPanel>() != null && showsChild(go.transform)) {
 				panels.Add(path(go));
 			}
 		}
 		Console.WriteLine("panels: " + string.Join(", ", panels));
+	}
+
+	/// <summary>
+	/// A panel whose children are all hidden shows nothing, as before its tween plays.
+	/// </summary>
+	static bool showsChild(Transform panel) {
+		bool shows = panel.childCount == 0;
+		for (int i = 0; i < panel.childCount; i++) {
+			shows = shows || panel.GetChild(i).gameObject.activeSelf;
+		}
+		return shows;
 	}
 
 	static string path(GameObject go) {

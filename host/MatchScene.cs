@@ -134,13 +134,18 @@ static class MatchScene {
 		restart.energyCost = Make.label(restart.gameObject, "EnergyCost");
 		Make.button(pausePanel, "QuitButton").AddComponent<QuitButton>().sceneSwitch = ui.sceneSwitch;
 
-		ui.myFail = Make.panel(root, "FailPanel", false).AddComponent<FailPanel>();
+		// Active at load, so that its Start gives RoundEndUI the flags, with nothing shown until its
+		// tween plays.
+		ui.myFail = Make.panel(root, "FailPanel", true).AddComponent<FailPanel>();
 		FailPanel fail = ui.myFail;
 		fail.buttonArea = endPanel(fail.gameObject, out fail.myTeamFlag, out fail.oppoTeamFlag, out fail.myScore,
 			out fail.oppoScore, out fail.rewardNumber, out fail.coinReward, out fail.diamondReward);
 		ui.failRetryButton = Make.button(fail.buttonArea, "RetryButton");
 		ui.retryEnergyCost = Make.label(ui.failRetryButton, "RetryEnergyCost");
 		ui.failMenuButton = Make.button(fail.buttonArea, "FailMenuButton");
+		for (int i = 0; i < fail.transform.childCount; i++) {
+			fail.transform.GetChild(i).gameObject.SetActive(false);
+		}
 
 		ui.myVector = Make.panel(root, "VectoryPanel", false).AddComponent<VectoryPanel>();
 		VectoryPanel win = ui.myVector;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Flies coin icons from a world position to the wallet (target), one after another.
+/// Flies coin icons from a world position to the wallet (target), one after another. DiamondFlyAction
+/// does the same with diamonds.
 /// </summary>
 public class MoneyFlyAction : MonoBehaviour {
 	public static MoneyFlyAction Instance;
@@ -27,9 +28,8 @@ public class MoneyFlyAction : MonoBehaviour {
 
 	/// <summary>
 	/// One icon's flight: it waits at from until startTime, then moves to to in flyTime and is destroyed.
-	/// DiamondFlyAction uses it too.
 	/// </summary>
-	public class FlyIcon : _Action {
+	class FlyIcon : _Action {
 		const float flyTime = 0.5f;
 		GameObject icon;
 		Vector3 from;
