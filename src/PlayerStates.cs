@@ -61,7 +61,6 @@ public class PlayerStates : StateManager
 			new AssistReceiveBall(this),
 			new WaitOperation(this, receiveBall, spikeBall)
 		};
-		setStateSwitchCallBack((o, n) => Debug.Log("TRACE " + Time.time.ToString("F2") + " " + player.name + " " + player.getPlayerRole() + " " + getStateStr(o) + " -> " + getStateStr(n))); // TEMP
 		init(states, IdleBreathInt);
 	}
 
