@@ -44,6 +44,8 @@ static class ChooseMenuScene {
 		property.accurateGroup = groupObjects[3];
 
 		Person person = Make.add<Person>(null, "Person");
+		// Its z is the model's distance in front of the 3D camera.
+		person.transform.localPosition = new Vector3(0, 0, 5f);
 		person.camera3D = Make.add<Camera>(null, "Camera3D");
 		person.camera3D.transform.position = new Vector3(0, 1f, -5f);
 		person.cameraNGUI = Make.add<Camera>(null, "CameraNGUI");

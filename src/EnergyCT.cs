@@ -84,7 +84,7 @@ public class EnergyCT : MonoBehaviour {
 			float tempeT=(tempE*oneEnergyTime-Time.deltaTime)%oneEnergyTime;
 			// Online refill runs on frame time at one point per 300 s, so it stops while Update
 			// doesn't run.
-			currentEnergyNum+=Time.deltaTime/oneEnergyTime;
+			currentEnergyNum=Mathf.Min(currentEnergyNum+Time.deltaTime/oneEnergyTime,maxEnergy);
 			
 			if(energySlider!=null){
 				displayTime(tempeT);

@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
 		EnergyCT.currentEnergyNum = -1;
 		Platform.offLineTimeEnergy = 0;
 		Platform.setVideoNone = false;
+		GlobalDefine.PhoneLevel = 0;
 		PlayingData.levelNumber = 0;
 		PlayingData.quickNumber = 0;
 		PlayingData.toScene = SceneSwitch.mainMenu;
@@ -55,6 +56,16 @@ public abstract class GameTest : IDisposable
 		PlayingData.levelNumber = level;
 		Engine.LoadScene("Match");
 		return Get<Match>("Match");
+	}
+
+	/// <summary>
+	/// Runs frames until the object at path shows, for at most seconds.
+	/// </summary>
+	protected static bool ShowsWithin(float seconds, string path)
+	{
+		for (int i = 0; i < seconds * 60 && !Shown(path); i++)
+			Engine.Frame();
+		return Shown(path);
 	}
 
 	/// <summary>

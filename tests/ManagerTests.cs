@@ -108,8 +108,11 @@ public class ManagerTests : GameTest
 		Assert.Equal(0, m.getCurrentStateIndex());
 		m.update();
 		m.update();
+		// The queued switch runs once only.
+		m.switchState(2);
+		m.update();
 
-		Assert.Equal(new[] { "enter A", "update A", "exit A", "enter B", "update B" }, m.log);
+		Assert.Equal(new[] { "enter A", "update A", "exit A", "enter B", "update B", "exit B", "enter C", "update C" }, m.log);
 	}
 
 	[Fact]

@@ -11,10 +11,10 @@ public class MatchJobTests : GameTest
 	public void MatchPlaysToItsEndAndPaysTheLoser()
 	{
 		PlayingData.saveFinishLevel(1);
-		StartMatch(1);
+		Match match = StartMatch(1);
 
 		// Each rally starts with a touch; the user never hits, so the opponent takes every point.
-		for (int i = 0; i < 20 && !Shown("GameUI/FailPanel"); i++)
+		for (int i = 0; i < 20 && match.getMatchState() != Match.MatchState.MatchIsOver; i++)
 			Type("wait 4", "swipe 0 200");
 		Type("wait 2");
 
@@ -25,6 +25,11 @@ public class MatchJobTests : GameTest
 		Assert.Equal(20f, PlayerPrefs.GetFloat("myCoin"));
 		Assert.Equal(1, PlayingData.getAchievementCount(1));
 		Assert.Contains("Android: ShowAdmobs()", Output);
+
+		Type("click RetryButton", "wait 0.5");
+		Assert.False(Shown("GameUI/FailPanel"));
+		Assert.Equal("0", Text("GameUI/OppoRound"));
+		Assert.Equal(14f, EnergyCT.currentEnergyNum, 2);
 	}
 
 	[Fact]
@@ -38,6 +43,8 @@ public class MatchJobTests : GameTest
 
 		Assert.Equal(GameTeachState.YES_DO, PlayingData.getTeachState(0));
 		Assert.False(Shown("GameUI/TipToServe"));
+		// The opponent's return comes with the lesson on digging.
+		Assert.True(ShowsWithin(6, "GameUI/DigTip"));
 	}
 
 	[Fact]
@@ -56,6 +63,11 @@ public class MatchJobTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 
 		Type("key Escape");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("GameUI/PausePanel"));
+
+		// The app sent to the background pauses a running match too.
+		Type("send ResumeButton pauseGroupHide", "wait 0.5", "pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
 	}

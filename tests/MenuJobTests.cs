@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -181,7 +179,24 @@ public class MenuJobTests : GameTest
 
 		Engine.LoadScene(SceneSwitch.mainMenu);
 		Type("wait 0.1");
-		Assert.Single(Engine.AllObjects.Where(go => go.name == "Platform"));
-		Assert.Single(Engine.AllObjects.Where(go => go.name == "MoreGames"));
+		Assert.Single(Engine.AllObjects, go => go.name == "Platform");
+		Assert.Single(Engine.AllObjects, go => go.name == "MoreGames");
+	}
+
+	[Fact]
+	public void PlayButtonSwapsTheMainPanelForTheChooser()
+	{
+		var main = new GameObject("MainPanel");
+		var choose = new GameObject("ChoosePanel");
+		new GameObject("Flags").transform.parent = choose.transform;
+		choose.SetActiveRecursively(false);
+		PlayButton play = new GameObject("PlayButton").AddComponent<PlayButton>();
+		play.mainMenu = main;
+		play.chooseMenu = choose;
+
+		Type("send PlayButton playClicked");
+
+		Assert.False(main.activeSelf);
+		Assert.True(Shown("ChoosePanel/Flags"));
 	}
 }
