@@ -8,11 +8,9 @@ static class MainMenuScene {
 	public static void build() {
 		Make.audio();
 		Make.add<Platform>(null, "Platform");
-		Make.add<GamingData>(null, "GamingData");
 		Make.add<SDKManager>(null, "SDKManager");
 		Make.add<FlurryMap>(null, "FlurryMap");
 		Make.add<SceneSwitch>(null, "SceneSwitch");
-		Make.add<StoreCT>(null, "Store");
 
 		MainButtonClick main = Make.add<MainButtonClick>(null, "MainButtonClick");
 		main.targetPoint = Make.sprite(main.gameObject, "TargetPoint");
@@ -41,12 +39,11 @@ static class MainMenuScene {
 		achieve.myGrid = Make.add<UIGrid>(scroll.gameObject, "AchieveGrid").gameObject;
 		achieve.myPrefab = achieveItem();
 
-		VideoAdsCT video = Make.sprite(null, "VideoAds", "2_ad_2").gameObject.AddComponent<VideoAdsCT>();
+		VideoAdsCT video = Make.sprite(null, "VideoAds").gameObject.AddComponent<VideoAdsCT>();
 		video.gameObject.AddComponent<BoxCollider>();
 		video.myTween = video.gameObject.AddComponent<TweenScale>();
 		video.rewardShowUI = Make.panel(null, "RewardShowUI", false);
-		Make.label(video.rewardShowUI, "Text", "+2");
-		video.diamondUI = Make.sprite(null, "DiamondUI", "2_zuanshi").gameObject;
+		video.diamondUI = Make.child(null, "DiamondUI");
 		video.diaFLyAction = diamondFly;
 
 		MoreGames moreGames = Make.add<MoreGames>(null, "MoreGames");

@@ -63,12 +63,11 @@ static class Make {
 	/// <summary>
 	/// An Animation holding a blank one-second clip for each name.
 	/// </summary>
-	public static Animation clips(GameObject go, params string[] names) {
+	public static void clips(GameObject go, params string[] names) {
 		Animation animation = go.AddComponent<Animation>();
 		foreach (string name in names) {
 			animation.AddState(name, 1f);
 		}
-		return animation;
 	}
 
 	/// <summary>

@@ -124,7 +124,6 @@ static class MatchScene {
 		ui.pauseTweenPlay = Make.tween(ui.pauseButton.gameObject, pausePanel);
 		ResumeButton resume = Make.button(pausePanel, "ResumeButton").AddComponent<ResumeButton>();
 		resume.pausePanel = pausePanel;
-		resume.pauseButton = ui.pauseButton;
 		resume.stage = stage;
 		ui.pauseHideTween = Make.tween(resume.gameObject, pausePanel);
 		RestartButton restart = Make.button(pausePanel, "RestartButton").AddComponent<RestartButton>();
@@ -136,8 +135,7 @@ static class MatchScene {
 
 		// Active at load, so that its Start gives RoundEndUI the flags, with nothing shown until its
 		// tween plays.
-		ui.myFail = Make.panel(root, "FailPanel", true).AddComponent<FailPanel>();
-		FailPanel fail = ui.myFail;
+		FailPanel fail = ui.myFail = Make.panel(root, "FailPanel", true).AddComponent<FailPanel>();
 		fail.buttonArea = endPanel(fail.gameObject, out fail.myTeamFlag, out fail.oppoTeamFlag, out fail.myScore,
 			out fail.oppoScore, out fail.rewardNumber, out fail.coinReward, out fail.diamondReward);
 		ui.failRetryButton = Make.button(fail.buttonArea, "RetryButton");
@@ -147,8 +145,7 @@ static class MatchScene {
 			fail.transform.GetChild(i).gameObject.SetActive(false);
 		}
 
-		ui.myVector = Make.panel(root, "VectoryPanel", false).AddComponent<VectoryPanel>();
-		VectoryPanel win = ui.myVector;
+		VectoryPanel win = ui.myVector = Make.panel(root, "VectoryPanel", false).AddComponent<VectoryPanel>();
 		win.buttonArea = endPanel(win.gameObject, out win.myTeamFlag, out win.oppoTeamFlag, out win.myScore,
 			out win.oppoScore, out win.rewardNumber, out win.coinReward, out win.diamondReward);
 		ui.vectoryMenuButton = Make.button(win.buttonArea, "VectoryMenuButton");
@@ -164,7 +161,6 @@ static class MatchScene {
 		NoEnergyUI noEnergy = Make.add<NoEnergyUI>(root, "NoEnergyUI");
 		noEnergy.back = Make.child(noEnergy.gameObject, "Back");
 		noEnergy.myPanel = Make.panel(noEnergy.gameObject, "NoEnergyPanel", false);
-		Make.label(noEnergy.myPanel, "Text", "Not enough energy");
 		Make.tween(noEnergy.gameObject, noEnergy.myPanel);
 
 		Make.panel(root, "RateUI", false).AddComponent<RateUICT>().myGameUI = ui;

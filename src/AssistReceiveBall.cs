@@ -30,17 +30,6 @@ public class AssistReceiveBall : PlayerState
 
 	protected override void assistPlayerPreHandleEvent(MatchEvent e)
 	{
-		PlayerClickBall click = e as PlayerClickBall;
-		if (click == null)
-		{
-			return;
-		}
-		Player player = getPlayer();
-		bool fromPartner = click.clicker.team == player.team && click.clicker != player;
-		if (fromPartner && click.phase == PlayerClickBall.CONTACT && click.intentForPartner())
-		{
-			int nextState = getPlayerStates().getNextClickState(new int[] { PlayerStates.SetUpBall }, PlayerStates.RecevieBall);
-			playerStateM.switchState(nextState);
-		}
+		setUpPartnerPass(e);
 	}
 }

@@ -12,8 +12,6 @@ public class BallHitBarrier : MatchEvent, Pools.Poolable {
 	public Vector3 hitPosition;
 
 	public void init(bool isPooled) {
-		hitType = INVALID;
-		hitPosition = Vector3.zero;
 	}
 
 	public void recycled() {

@@ -104,7 +104,7 @@ public class BlockBall : AbstractClickBall
 	}
 
 	/// <summary>
-	/// The ball drops steeply into the other half.
+	/// The ball is knocked down into the other half.
 	/// </summary>
 	protected override Vector3 checkClickEnd(PlayerClickBall e, DragDetector.DragLog userOp)
 	{
@@ -118,23 +118,11 @@ public class BlockBall : AbstractClickBall
 	protected override void assistPlayerPreHandleEvent(MatchEvent e)
 	{
 		PlayerClickBall click = e as PlayerClickBall;
-		if (click == null)
+		if (click != null && click.clicker.team != getPlayer().team
+			&& click.clickType == PlayerClickBall.SPIKE && click.phase == PlayerClickBall.BEGIN)
 		{
-			return;
+			spikeComing = true;
 		}
-		Player player = getPlayer();
-		if (click.clicker.team != player.team)
-		{
-			if (click.clickType == PlayerClickBall.SPIKE && click.phase == PlayerClickBall.BEGIN)
-			{
-				spikeComing = true;
-			}
-		}
-		else if (click.clicker != player && click.phase == PlayerClickBall.CONTACT && click.intentForPartner())
-		{
-			// The partner dug or received the ball to this player: set it.
-			int nextState = getPlayerStates().getNextClickState(new int[] { PlayerStates.SetUpBall }, PlayerStates.RecevieBall);
-			playerStateM.switchState(nextState);
-		}
+		setUpPartnerPass(e);
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One country of the choice list: registers itself with the manager under its index and, on a
-/// click, becomes the chosen country. The saved country is chosen again as the menu starts.
+/// click, becomes the chosen country.
 /// </summary>
 public class CountryItem : MonoBehaviour {
 	public int index;
@@ -12,9 +12,6 @@ public class CountryItem : MonoBehaviour {
 
 	void Start () {
 		manager.regiestCountryItem(index, this);
-		if (PlayingData.getChooseCountry() == index) {
-			manager.setChooseIndex(index);
-		}
 	}
 
 	void OnClick () {

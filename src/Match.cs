@@ -152,10 +152,7 @@ public class Match : MonoBehaviour {
 				matchState = MatchState.RallyIsOver;
 			}
 			e.afterHandle();
-			Pools.Poolable pooled = e as Pools.Poolable;
-			if(pooled != null) {
-				Pools.recycle(pooled);
-			}
+			Pools.recycle((Pools.Poolable)e);
 		}
 	}
 
@@ -225,14 +222,13 @@ public class Match : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A new match: scores and rounds cleared, everyone back to the start.
+	/// A new match: rounds cleared, everyone back to the start (restartMatchTweenEnd clears the
+	/// points).
 	/// </summary>
 	public void restartMatchTweenBegin() {
 		matchState = MatchState.RallyIsOver;
 		matchStartTime = Time.time;
 		lastScoreTeam = null;
-		redTeam.setScore(0);
-		blueTeam.setScore(0);
 		redTeam.setRound(0);
 		blueTeam.setRound(0);
 		referee.restartBegin();

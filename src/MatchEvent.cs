@@ -19,7 +19,5 @@ public class MatchEvent {
 	}
 
 	public virtual void afterHandle() {
-		sender = null;
-		tag = null;
 	}
 }

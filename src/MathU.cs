@@ -8,7 +8,7 @@ public class MathU {
 	}
 
 	public static bool randBoolean() {
-		return Random.Range(0f, 1f) < 0.5f;
+		return randProbability(0.5f);
 	}
 
 	/// <summary>

@@ -113,6 +113,21 @@ public class PlayerState : AbstractState, UpdatableState
 	{
 	}
 
+	/// <summary>
+	/// The partner dug or received the ball to this player: it sets the ball if it can, else
+	/// receives it.
+	/// </summary>
+	protected void setUpPartnerPass(MatchEvent e)
+	{
+		PlayerClickBall click = e as PlayerClickBall;
+		Player player = getPlayer();
+		if (click != null && click.clicker.team == player.team && click.clicker != player
+			&& click.phase == PlayerClickBall.CONTACT && click.intentForPartner())
+		{
+			playerStateM.switchState(playerStateM.getNextClickState(new int[] { PlayerStates.SetUpBall }, PlayerStates.RecevieBall));
+		}
+	}
+
 	protected virtual void handleBallFall(BallHitBarrier e)
 	{
 		playerStateM.switchState(PlayerStates.IdleBreathInt);

@@ -101,12 +101,7 @@ public class PlayerStates : StateManager
 		int bestWeight = 0;
 		for (int i = 0; i < candidates.Length; i++)
 		{
-			CandidateClickState candidate = getState(candidates[i]) as CandidateClickState;
-			if (candidate == null)
-			{
-				continue;
-			}
-			int weight = candidate.getRecommendWeight();
+			int weight = ((CandidateClickState)getState(candidates[i])).getRecommendWeight();
 			if (weight > bestWeight)
 			{
 				best = candidates[i];
@@ -123,10 +118,6 @@ public class PlayerStates : StateManager
 		{
 			lastClicker = click.clicker;
 		}
-		PlayerState state = getCurrentState() as PlayerState;
-		if (state != null)
-		{
-			state.preMatchHandleEvent(e);
-		}
+		((PlayerState)getCurrentState()).preMatchHandleEvent(e);
 	}
 }

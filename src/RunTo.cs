@@ -10,17 +10,13 @@ public class RunTo
 	private MoveTo moveTo = new MoveTo();
 	private RotateTo rotateTo = new RotateTo();
 	private RunEndCallBack runEndCallBack;
-	private bool running;
 
 	/// <summary>
 	/// Returns the planned time of the whole run, delay included.
 	/// </summary>
 	public float init(Player player, float runSpeed, float rotateSpeed, Vector3 dest, Quaternion endRotation, RunEndCallBack callBack, bool playRunAni, Interpolation.InterFun fun, float delayTime)
 	{
-		moveTo.reset();
-		rotateTo.reset();
 		runEndCallBack = callBack;
-		running = true;
 		float moveTime = moveTo.init(player, runSpeed, dest, moveEnd, playRunAni, fun, delayTime);
 		float rotateTime = rotateTo.init(player, endRotation, rotateEnd, rotateSpeed, delayTime);
 		return Mathf.Max(moveTime, rotateTime);
@@ -34,7 +30,7 @@ public class RunTo
 
 	public bool isRunning()
 	{
-		return running;
+		return !moveTo.arriveDest || !rotateTo.arriveDestAngle;
 	}
 
 	private void moveEnd(Vector3 dest, float timeUsed, float delayTime)
@@ -49,11 +45,10 @@ public class RunTo
 
 	private void checkRunEnd()
 	{
-		if (!moveTo.arriveDest || !rotateTo.arriveDestAngle)
+		if (isRunning())
 		{
 			return;
 		}
-		running = false;
 		// Cleared before the call, so a run started inside the callback keeps its own.
 		RunEndCallBack callBack = runEndCallBack;
 		runEndCallBack = null;

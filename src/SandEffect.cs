@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Puff effects on the sand: each is an object at the spot that removes itself after a moment.
+/// Puff effects on the sand: each is an object at the spot, removed after a moment.
 /// </summary>
 public class SandEffect {
 	private static readonly float EFFECT_TIME = 1f;

@@ -80,13 +80,9 @@ public class Team : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The type of the index-th touch of the possession, counted from 1; INVALID_TYPE when there
-	/// is none.
+	/// The type of the index-th touch of the possession, counted from 1.
 	/// </summary>
 	public int getClickType(int index) {
-		if(index < 1 || index > clickTypes.Count) {
-			return PlayerClickBall.INVALID_TYPE;
-		}
 		return clickTypes[index - 1];
 	}
 

@@ -61,7 +61,7 @@ public class TeamPrepare : PlayerState
 	private static TeamPrepareDecision getDecision(Team team)
 	{
 		TeamPrepareDecision decision = team.getCacheValue(DECISION_KEY) as TeamPrepareDecision;
-		if (decision != null && decision.stateWhenPut == PlayerStates.SetUpBall && decision.atWhichRA == team.getRACount())
+		if (decision != null && decision.atWhichRA == team.getRACount())
 		{
 			return decision;
 		}

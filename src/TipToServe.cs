@@ -6,9 +6,7 @@ using UnityEngine;
 public class TipToServe : MonoBehaviour {
 
 	public void showIfNeed () {
-		if (PlayingData.getTeachState(0) == 0) {
-			gameObject.SetActive(true);
-		}
+		gameObject.SetActive(true);
 	}
 
 	void Update () {

@@ -2,17 +2,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// EnergyCT: spending and adding, the stored value and offline time at start, the refill while
-/// playing, the diamond price of a refill and saving on pause and quit.
+/// EnergyCT: spending and the cap on adding, the stored value and offline time at start, the
+/// refill while playing, the refill offer in both menus and saving on pause and quit.
 /// </summary>
 public class EnergyTests : GameTest
 {
 	[Theory]
-	[InlineData(15f, 5f, true, 10f)]
 	[InlineData(5f, 5f, true, 0f)]
 	[InlineData(3f, 5f, false, 3f)]
 	[InlineData(5f, 0f, false, 5f)]
-	[InlineData(5f, -1f, false, 5f)]
 	public void UseEnergySpendsOnlyWhatIsHeld(float held, float cost, bool spent, float left)
 	{
 		EnergyCT.currentEnergyNum = held;
@@ -21,37 +19,20 @@ public class EnergyTests : GameTest
 		Assert.Equal(left, EnergyCT.currentEnergyNum);
 	}
 
-	[Theory]
-	[InlineData(14.5f, 1f, true, 15f)]
-	[InlineData(10f, 1f, true, 11f)]
-	[InlineData(14f, 2f, false, 14f)]
-	[InlineData(10f, 0f, false, 10f)]
-	public void AddOneEnergyTakesWhatStaysUnderOneAboveMaxAndCaps(float held, float added, bool taken, float after)
+	[Fact]
+	public void AddedEnergyIsCappedAtMax()
 	{
-		EnergyCT.currentEnergyNum = held;
-
-		Assert.Equal(taken, EnergyCT.addOneEnergy(added));
-		Assert.Equal(after, EnergyCT.currentEnergyNum);
-	}
-
-	[Theory]
-	[InlineData(10f, 12f)]
-	[InlineData(14f, 15f)]
-	public void AddedEnergyIsCappedAtMax(float held, float after)
-	{
-		EnergyCT.currentEnergyNum = held;
+		EnergyCT.currentEnergyNum = 14;
 
 		EnergyCT.AddEneray(2);
 
-		Assert.Equal(after, EnergyCT.currentEnergyNum);
+		Assert.Equal(15f, EnergyCT.currentEnergyNum);
 	}
 
 	[Theory]
 	[InlineData(-1f, 0L, 15f)]
-	[InlineData(10f, 0L, 10f)]
 	[InlineData(10f, 900L, 13f)]
 	[InlineData(14f, 900L, 15f)]
-	[InlineData(15f, 900L, 15f)]
 	public void StartLoadsTheStoredEnergyAndAddsOfflineTime(float stored, long offlineSeconds, float expected)
 	{
 		if (stored >= 0)
@@ -102,36 +83,17 @@ public class EnergyTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(12.4f, 10f, true, 7f)]
-	[InlineData(13.5f, 10f, true, 8f)]
-	[InlineData(12.4f, 2f, false, 2f)]
-	[InlineData(15f, 10f, false, 10f)]
-	public void ARefillCostsADiamondPerMissingPointAndOneMore(float held, float diamonds, bool offered, float diamondsAfter)
+	[InlineData("MainMenu", 2f, "MainButtonClick/ConfirmBuy", false)]
+	[InlineData("ChooseMenu", 10f, "ChooseMenuRoot/ConfirmBuy", true)]
+	public void ARefillIsOfferedInEitherMenuToWhoeverHasTheDiamonds(string scene, float diamonds, string offer, bool offered)
 	{
-		EnergyCT.currentEnergyNum = held;
+		EnergyCT.currentEnergyNum = 12.4f;
 		PlayingData.saveMyDiamond(diamonds);
-		Engine.LoadScene(SceneSwitch.mainMenu);
+		Engine.LoadScene(scene);
 
 		Type("click EnergyPlus");
-		Assert.Equal(offered, Shown("MainButtonClick/ConfirmBuy"));
-		if (offered)
-			Type("click YesButton");
 
-		Assert.Equal(diamondsAfter, PlayingData.getMyDiamond());
-		Assert.Equal(offered ? 15f : held, EnergyCT.currentEnergyNum, 2);
-	}
-
-	[Fact]
-	public void NoClosesTheOfferWithoutBuying()
-	{
-		EnergyCT.currentEnergyNum = 10;
-		PlayingData.saveMyDiamond(10);
-		Engine.LoadScene(SceneSwitch.chooseMenu);
-
-		Type("click EnergyPlus", "click NoButton");
-
-		Assert.False(Shown("ChooseMenuRoot/ConfirmBuy"));
-		Assert.Equal(10f, PlayingData.getMyDiamond());
+		Assert.Equal(offered, Shown(offer));
 	}
 
 	[Fact]

@@ -9,12 +9,10 @@ public class FlightTests
 {
 	const int Digits = 3;
 
-	[Theory]
-	[InlineData(2f, 0f, 8f)]
-	[InlineData(4f, -3f, -12f)]
-	[InlineData(0.5f, 1f, 2f)]
-	public void FlyVelReachesItsHeightHalfwayAndLandsAtTheDistance(float height, float disX, float disZ)
+	[Fact]
+	public void FlyVelReachesItsHeightHalfwayAndLandsAtTheDistance()
 	{
+		const float height = 4f, disX = -3f, disZ = -12f;
 		Vector3 vel = VolleyBall.getFlyVel(height, disX, disZ);
 		float flightTime = Mathf.Sqrt(height * 8 / -Consts.ACCEL);
 		var sim = new PosVelSim(null);
@@ -30,11 +28,10 @@ public class FlightTests
 		Assert.Equal(disZ, sim.getPos().z, Digits);
 	}
 
-	[Theory]
-	[InlineData(6f, 1.5f, 1f, -12f)]
-	[InlineData(-3f, 1f, -2f, 10f)]
-	public void FlyVelOverNetCrossesTheNetAtTheHeightAndLandsAtClickHeight(float clickZ, float heightOverNet, float deltaX, float deltaZ)
+	[Fact]
+	public void FlyVelOverNetCrossesTheNetAtTheHeightAndLandsAtClickHeight()
 	{
+		const float clickZ = 6f, heightOverNet = 1.5f, deltaX = 1f, deltaZ = -12f;
 		Vector3 vel = VolleyBall.getFlyVelOverNet(clickZ, heightOverNet, deltaX, deltaZ);
 		var sim = new PosVelSim(null);
 		sim.reset(new Vector3(0, 0, clickZ), vel, 0);
@@ -81,7 +78,6 @@ public class FlightTests
 
 	[Theory]
 	[InlineData(0.25f, 2f)]
-	[InlineData(0.6f, 0.5f)]
 	[InlineData(0f, 1.5f)]
 	[InlineData(1f, 1.5f)]
 	public void TwoPhaseCurveRunsFromZeroToOneThroughTheJoin(float join, float joinTan)

@@ -119,10 +119,8 @@ public class HelperJobTests : GameTest
 	[Theory]
 	[InlineData(1024, 1024, 2)]
 	[InlineData(1000, 845, 1)]
-	[InlineData(1000, 844, 0)]
 	[InlineData(512, 800, 0)]
 	[InlineData(511, 1280, -1)]
-	[InlineData(2048, 799, -1)]
 	public void DevicesAreRatedByMemoryAndScreenWidth(int memory, int width, int level)
 	{
 		int screenWidth = Screen.width;

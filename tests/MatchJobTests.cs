@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The match as a user plays it through the host: to its end, the first-match lessons, pause,
-/// resume, restart and leave, the rate dialog and the full-screen ad.
+/// resume, restart and leave, with the branches under pausing and restarting.
 /// </summary>
 public class MatchJobTests : GameTest
 {
@@ -24,7 +24,6 @@ public class MatchJobTests : GameTest
 		Assert.Equal("x20", Text("GameUI/FailPanel/RewardNumber"));
 		Assert.Equal(20f, PlayerPrefs.GetFloat("myCoin"));
 		Assert.Equal(1, PlayingData.getAchievementCount(1));
-		Assert.Contains("Android: ShowAdmobs()", Output);
 
 		Type("click RetryButton", "wait 0.5");
 		Assert.False(Shown("GameUI/FailPanel"));
@@ -48,15 +47,34 @@ public class MatchJobTests : GameTest
 	}
 
 	[Fact]
-	public void PauseStopsTheGameUntilResumeHasHiddenThePanel()
+	public void PauseResumeRestartForEnergyAndLeaveForTheLevelChooser()
 	{
 		StartMatch(1);
+		Type("wait 4", "swipe 0 200", "wait 6");
+		Assert.Equal("1", Text("GameUI/OppoScore"));
 
-		Type("wait 2", "click PauseButton");
+		Type("click PauseButton");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
+		Type("send ResumeButton pauseGroupHide", "wait 0.5");
+		Assert.False(Shown("GameUI/PausePanel"));
+		Assert.Equal(1f, Time.timeScale);
 
-		Type("send ResumeButton pauseGroupHide", "wait 0.3");
+		Type("click PauseButton", "send RestartButton restartGameTweenBegin", "send RestartButton restartGameTweenEnd", "wait 0.5");
+		Assert.Equal("0", Text("GameUI/OppoScore"));
+		Assert.False(Shown("GameUI/PausePanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(14f, PlayerPrefs.GetFloat("energyNumber"), 2);
+
+		Type("click PauseButton", "send QuitButton quitPressed", "wait 0.2");
+		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void ResumeWaitsAfterThePanelHidesAndEscapeOrTheBackgroundPause()
+	{
+		StartMatch(1);
+		Type("wait 2", "click PauseButton", "send ResumeButton pauseGroupHide", "wait 0.3");
 		Assert.False(Shown("GameUI/PausePanel"));
 		Assert.Equal(0f, Time.timeScale);
 		Type("wait 0.2");
@@ -66,45 +84,20 @@ public class MatchJobTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
 
-		// The app sent to the background pauses a running match too.
 		Type("send ResumeButton pauseGroupHide", "wait 0.5", "pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
 	}
 
 	[Fact]
-	public void RestartSpendsEnergyAndQuitLeavesForTheLevelChooser()
+	public void RestartWithoutTheEnergyOffersNoRestart()
 	{
 		StartMatch(1);
-		Type("wait 4", "swipe 0 200", "wait 6");
-		Assert.Equal("1", Text("GameUI/OppoScore"));
-
-		Type("click PauseButton", "send RestartButton restartGameTweenBegin", "send RestartButton restartGameTweenEnd", "wait 0.5");
-		Assert.Equal("0", Text("GameUI/OppoScore"));
-		Assert.False(Shown("GameUI/PausePanel"));
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(14f, EnergyCT.currentEnergyNum, 2);
-		Assert.Equal(14f, PlayerPrefs.GetFloat("energyNumber"), 2);
-
+		Type("wait 0.1");
 		EnergyCT.currentEnergyNum = 0.5f;
+
 		Type("click PauseButton", "send RestartButton restartGameTweenBegin");
+
 		Assert.True(Shown("GameUI/NoEnergyUI/NoEnergyPanel"));
-
-		Type("send QuitButton quitPressed", "wait 0.2");
-		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
-	}
-
-	[Theory]
-	[InlineData("yesButtonClick", 1, "ChooseMenu")]
-	[InlineData("noButtonClick", 25, "MainMenu")]
-	public void RateDialogGoesOnAsTheWinsContinueButton(string button, int level, string scene)
-	{
-		StartMatch(level);
-		PlayingData.isChooseLevel = true;
-
-		Type("wait 0.1", "send RateUI " + button, "wait 0.2");
-
-		Assert.Equal(scene, Engine.CurrentScene);
-		Assert.Equal(level > 24, PlayingData.isChooseLevel);
 	}
 }

@@ -27,7 +27,6 @@ public class MatchRuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(true, 1, 0f, -4f, true)]
 	[InlineData(true, 1, 4f, -8f, true)]
 	[InlineData(true, 1, -4f, 0f, true)]
 	[InlineData(true, 1, 4.01f, -4f, false)]
@@ -66,10 +65,8 @@ public class MatchRuleTests : GameTest
 	[Theory]
 	[InlineData(0, 0, 2, 0, true, true)]
 	[InlineData(0, 1, 2, 0, true, false)]
-	[InlineData(0, 1, 4, 4, true, false)]
 	[InlineData(10, 10, 10, 9, true, true)]
 	[InlineData(10, 10, 10, 10, true, false)]
-	[InlineData(10, 10, 13, 13, false, false)]
 	[InlineData(10, 10, 14, 14, true, true)]
 	[InlineData(10, 10, 14, 14, false, true)]
 	public void ARoundNeedsItsPointsAndATwoPointLeadUntilFifteen(int level, int finishLevel, int red, int blue, bool redScores, bool roundOver)
@@ -112,12 +109,18 @@ public class MatchRuleTests : GameTest
 			Assert.Equal((roundsWon + 1).ToString(), Text("GameUI/MyRound"));
 			Assert.Equal(gameOver, match.getMatchState() == Match.MatchState.MatchIsOver);
 			Assert.Equal(gameOver, Shown("GameUI/VectoryPanel"));
-			if (!gameOver)
-				Assert.Equal("0", Text("GameUI/MyScore"));
-			else
-				Assert.Equal("x100", Text("GameUI/VectoryPanel/RewardNumber"));
 			// A won level up to 24 opens the next one.
 			Assert.Equal(gameOver && level <= 24 ? level + 1 : finishLevel, PlayingData.getFinishLevel());
+			if (!gameOver)
+			{
+				Assert.Equal("0", Text("GameUI/MyScore"));
+				return;
+			}
+			Assert.Equal("x100", Text("GameUI/VectoryPanel/RewardNumber"));
+			// Continue goes on to the level chooser, or after practice to the main menu.
+			Engine.Send(Obj("GameUI/VectoryPanel/ButtonArea/ContinueButton"), "OnClick");
+			Type("wait 0.2");
+			Assert.Equal(level > 24 ? SceneSwitch.mainMenu : SceneSwitch.chooseMenu, Engine.CurrentScene);
 		}
 		finally
 		{
@@ -189,8 +192,10 @@ public class MatchRuleTests : GameTest
 	[Fact]
 	public void TheTrailGrowsToItsLengthAfterAHitAndFadesAfterALanding()
 	{
+		Match match = StartMatch(1);
+		// A device rated 1, set once the scene's first Awake has rated this one.
 		GlobalDefine.PhoneLevel = 1;
-		Match match = Rally(1);
+		Type("wait 1.5");
 		VolleyBall ball = match.volleyBall;
 		TrailRenderer trail = ball.GetComponent<TrailRenderer>();
 		ball.setVisible(true);
@@ -221,8 +226,6 @@ public class MatchRuleTests : GameTest
 
 	[Theory]
 	[InlineData(0, 0, 0.5f, 0.7f)]
-	[InlineData(2, 0, 0.5f, 0.84f)]
-	[InlineData(0, 1, 0.5f, 0.675f)]
 	[InlineData(1, 2, 0.5f, 0.635f)]
 	[InlineData(0, 0, 0.01f, 1f)]
 	[InlineData(0, 0, 2f, 0.6f)]

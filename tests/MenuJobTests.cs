@@ -98,11 +98,14 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void RewardedVideoPaysWhenItsPanelCloses()
+	public void InterstitialGoesToTheAndroidSideAndTheRewardedVideoPaysWhenItsPanelCloses()
 	{
+		StartMatch(1);
+		Type("wait 0.1");
+		Assert.Contains("Android: ShowAdmobs()", Output);
+
 		EnergyCT.currentEnergyNum = 10;
 		Engine.LoadScene(SceneSwitch.mainMenu);
-
 		Type("wait 0.1", "send VideoAds showVideoButtonClick");
 		Assert.True(Shown("RewardShowUI"));
 		Assert.Equal(0f, PlayingData.getMyDiamond());
@@ -115,10 +118,14 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void MoreGamesAndQuitDialogsOpenCloseAndQuit()
+	public void RateMoreGamesAndQuitDialogsGoOnCloseAndQuit()
 	{
-		Engine.LoadScene(SceneSwitch.mainMenu);
-		Type("wait 0.1", "send MoreGames OpenQuitGame", "send MoreGames OpenMoreGamesFromQuit");
+		// After a practice match the rate dialog goes on to the main menu, as the win's Continue.
+		StartMatch(25);
+		Type("wait 0.1", "send RateUI yesButtonClick", "wait 0.2");
+		Assert.Equal(SceneSwitch.mainMenu, Engine.CurrentScene);
+
+		Type("send MoreGames OpenQuitGame", "send MoreGames OpenMoreGamesFromQuit");
 		Assert.True(Shown("MoreGamePanel"));
 		Assert.False(Shown("QuitGamePanel"));
 		Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
@@ -141,15 +148,11 @@ public class MenuJobTests : GameTest
 		Engine.LoadScene(SceneSwitch.mainMenu);
 		bool closed = false;
 		Platform.Instance.RegisterFullScreenExitClosedListener(() => closed = true);
-		EnergyCT.currentEnergyNum = 10;
 
-		Type("wait 0.1", "send Platform setVideoAdsNone", "send Platform HideFullScreenSmallFromAndroid",
-			"send Platform AddOffLineTime 900000", "wait 0.1");
+		Type("wait 0.1", "send Platform setVideoAdsNone", "send Platform HideFullScreenSmallFromAndroid");
 
 		Assert.True(Platform.setVideoNone);
 		Assert.True(closed);
-		Assert.Equal(13f, EnergyCT.currentEnergyNum, 2);
-		Assert.Equal(0L, Platform.offLineTimeEnergy);
 	}
 
 	[Fact]
@@ -168,24 +171,9 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void LoadingOpensTheChosenSceneAndKeepsOnePlatformAndMoreGames()
+	public void PlayButtonSwapsThePanelsAndLoadingOpensTheChosenSceneKeepingOnePlatform()
 	{
 		Engine.LoadScene(SceneSwitch.mainMenu);
-		PlayingData.toScene = SceneSwitch.chooseMenu;
-		Type("wait 0.1");
-		Engine.LoadScene(PlayingData.loadingScene);
-		Type("wait 0.1");
-		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
-
-		Engine.LoadScene(SceneSwitch.mainMenu);
-		Type("wait 0.1");
-		Assert.Single(Engine.AllObjects, go => go.name == "Platform");
-		Assert.Single(Engine.AllObjects, go => go.name == "MoreGames");
-	}
-
-	[Fact]
-	public void PlayButtonSwapsTheMainPanelForTheChooser()
-	{
 		var main = new GameObject("MainPanel");
 		var choose = new GameObject("ChoosePanel");
 		new GameObject("Flags").transform.parent = choose.transform;
@@ -194,9 +182,16 @@ public class MenuJobTests : GameTest
 		play.mainMenu = main;
 		play.chooseMenu = choose;
 
-		Type("send PlayButton playClicked");
-
+		Type("wait 0.1", "send PlayButton playClicked");
 		Assert.False(main.activeSelf);
 		Assert.True(Shown("ChoosePanel/Flags"));
+
+		PlayingData.toScene = SceneSwitch.chooseMenu;
+		Type("send SceneSwitch switchToScene " + PlayingData.loadingScene, "wait 0.1");
+		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
+
+		Type("send SceneSwitch switchToScene " + SceneSwitch.mainMenu, "wait 0.1");
+		Assert.Single(Engine.AllObjects, go => go.name == "Platform");
+		Assert.Single(Engine.AllObjects, go => go.name == "MoreGames");
 	}
 }

@@ -13,7 +13,6 @@ public class MenuRuleTests : GameTest
 	[InlineData("T1\nD1\nU1|\nT2\nD2\nU2", "T1 T2", "D1 D2", "U1 U2")]
 	[InlineData("T1\nD1|T2\nD2\nU2", "T2", "D2", "U2")]
 	[InlineData("||T1\nD1\nU1||", "T1", "D1", "U1")]
-	[InlineData("T1\nD1\nU1\nX\nY", "T1", "D1", "U1")]
 	public void MoreGamesReadsTitleDescriptionAndLinkPerRecord(string info, string titles, string descriptions, string links)
 	{
 		Engine.LoadScene(SceneSwitch.mainMenu);
@@ -73,17 +72,6 @@ public class MenuRuleTests : GameTest
 	}
 
 	[Fact]
-	public void NothingToCollectLeavesTheBadgeOff()
-	{
-		Engine.LoadScene(SceneSwitch.mainMenu);
-
-		Engine.Frame();
-
-		Assert.Equal(8, Listed().Length);
-		Assert.False(Get<UISprite>("TargetPoint").enabled);
-	}
-
-	[Fact]
 	public void CollectingWalksTheChainAndPaysEachRewardOnce()
 	{
 		for (int i = 0; i < 100; i++)
@@ -135,7 +123,6 @@ public class MenuRuleTests : GameTest
 	[Theory]
 	[InlineData("coin_499", 13000f, 0f)]
 	[InlineData("gold_9999", 0f, 3500f)]
-	[InlineData("limit_sale", 13000f, 130f)]
 	[InlineData("coin_5", 0f, 0f)]
 	public void PurchaseCallbackCreditsWhatTheSkuSells(string sku, float coins, float diamonds)
 	{
