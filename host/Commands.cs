@@ -150,13 +150,10 @@ public static class Commands {
 	}
 
 	/// <summary>
-	/// A key held for one frame and released in the next.
+	/// A key pressed in one frame and released in the next; the game reads the release.
 	/// </summary>
 	static void key(KeyCode code) {
-		Input.keysHeld.Add(code);
-		Input.keysDown.Add(code);
 		Engine.Frame();
-		Input.keysHeld.Remove(code);
 		Input.keysUp.Add(code);
 		Engine.Frame();
 	}

@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args)
-		{
-		}
-
 		/// <summary>Prints "Android: method(args)".</summary>
 		public void Call(string methodName, params object[] args)
 		{
@@ -18,7 +14,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className)
+		public AndroidJavaClass(string className)
 		{
 		}
 
@@ -26,7 +22,7 @@ namespace UnityEngine
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
 			if (fieldName == "currentActivity" && typeof(FieldType) == typeof(AndroidJavaObject))
-				return (FieldType)(object)new AndroidJavaObject("android.app.Activity");
+				return (FieldType)(object)new AndroidJavaObject();
 			return default(FieldType);
 		}
 	}

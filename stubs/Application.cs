@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Application: the data folder, links, quitting and Unity 4's scene loading.
+// Stand-in for UnityEngine's Application: the data folder, links and quitting.
 using System;
 using System.IO;
 
@@ -28,17 +28,6 @@ namespace UnityEngine
 		{
 			Console.WriteLine("Application.Quit");
 			Engine.QuitRequested = true;
-		}
-
-		/// <summary>Queues the load; the Engine performs it at the end of the frame.</summary>
-		public static void LoadLevel(string name)
-		{
-			Engine.queueLoad(name);
-		}
-
-		public static string loadedLevelName
-		{
-			get { return Engine.CurrentScene; }
 		}
 	}
 }

@@ -28,8 +28,4 @@ namespace UnityEngine
 	public sealed class HideInInspector : Attribute
 	{
 	}
-
-	public sealed class SerializeField : Attribute
-	{
-	}
 }

@@ -9,25 +9,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1;
-		public bool loop;
-		public bool isPlaying { get; private set; }
-
-		public void Play()
-		{
-			isPlaying = true;
-			Console.WriteLine("sound: " + (clip != null ? clip.name : null));
-		}
-
 		public void PlayOneShot(AudioClip clip)
 		{
 			Console.WriteLine("sound: " + (clip != null ? clip.name : null));
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 }

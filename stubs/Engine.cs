@@ -20,7 +20,6 @@ namespace UnityEngine
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Object> pendingDestroy = new List<Object>();
 		internal static List<Invocation> invokes = new List<Invocation>();
-		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		static Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 
 		internal class Invocation
@@ -93,7 +92,7 @@ namespace UnityEngine
 			flushDestroyed();
 		}
 
-		/// <summary>One frame of 1/60 s: Start, FixedUpdate and physics per 0.02 s of game time, Update, due Invokes, coroutines, LateUpdate, then a queued scene load.</summary>
+		/// <summary>One frame of 1/60 s: Start, FixedUpdate and physics per 0.02 s of game time, Update, due Invokes, LateUpdate, then a queued scene load.</summary>
 		public static void Frame()
 		{
 			inFrame = true;
@@ -111,7 +110,6 @@ namespace UnityEngine
 			Time.deltaTime = frameDelta;
 			callAll("Update");
 			runInvokes();
-			stepCoroutines();
 			callAll("LateUpdate");
 			flushDestroyed();
 			Input.endFrame();
@@ -131,8 +129,7 @@ namespace UnityEngine
 		/// <summary>Calls method on each component of go that has it, private ones too.</summary>
 		public static void Send(GameObject go, string method, object arg = null)
 		{
-			foreach (Component c in go.components.ToArray())
-				send(c, method, arg);
+			send(go, method, arg);
 			if (!inFrame)
 				flushDestroyed();
 		}
@@ -143,8 +140,7 @@ namespace UnityEngine
 			object arg = args.Length > 0 ? args[0] : null;
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						send(c, method, arg);
+					send(go, method, arg);
 			if (!inFrame)
 				flushDestroyed();
 		}
@@ -161,7 +157,6 @@ namespace UnityEngine
 			objects.Clear();
 			pendingDestroy.Clear();
 			invokes.Clear();
-			coroutines.Clear();
 			queuedScene = null;
 			CurrentScene = null;
 			QuitRequested = false;
@@ -173,20 +168,20 @@ namespace UnityEngine
 			Resources.forget();
 		}
 
-		internal static void send(GameObject go, string method, object arg)
+		static void send(GameObject go, string method, object arg)
 		{
 			foreach (Component c in go.components.ToArray())
 				send(c, method, arg);
 		}
 
 		/// <summary>Calls the method named so on c, with arg when it takes one parameter; prints an exception as Unity's console does.</summary>
-		internal static bool send(Component c, string method, object arg = null)
+		internal static void send(Component c, string method, object arg = null)
 		{
 			MethodInfo[] found = findMethods(c.GetType(), method);
 			MethodInfo none = found[0], one = found[1];
 			MethodInfo m = arg != null && one != null && one.GetParameters()[0].ParameterType.IsInstanceOfType(arg) ? one : none ?? one;
 			if (m == null)
-				return false;
+				return;
 			object[] args = null;
 			if (m == one)
 			{
@@ -201,11 +196,10 @@ namespace UnityEngine
 			{
 				report(e is TargetInvocationException ? e.InnerException : e);
 			}
-			return true;
 		}
 
 		/// <summary>The exception and the first lines of its stack, without the reflection frames.</summary>
-		internal static void report(Exception e)
+		static void report(Exception e)
 		{
 			var lines = new List<string>();
 			foreach (string line in (e.StackTrace ?? "").Split('\n'))
@@ -244,8 +238,13 @@ namespace UnityEngine
 				c.awoken = true;
 				send(c, "Awake");
 			}
-			if (c is Behaviour && ((Behaviour)c).enabled && go.activeInHierarchy && !c.destroyed)
+			if (awakeAndEnabled(c) && go.activeInHierarchy && !c.destroyed)
 				send(c, "OnEnable");
+		}
+
+		static bool awakeAndEnabled(Component c)
+		{
+			return c.awoken && c is Behaviour && ((Behaviour)c).enabled;
 		}
 
 		internal static void wake(GameObject go)
@@ -271,7 +270,7 @@ namespace UnityEngine
 		static void disable(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
-				if (c.awoken && c is Behaviour && ((Behaviour)c).enabled)
+				if (awakeAndEnabled(c))
 					send(c, "OnDisable");
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeFlag)
@@ -314,7 +313,7 @@ namespace UnityEngine
 			var c = (Component)o;
 			if (c is Transform)
 				return;
-			if (c.awoken && c.gameObject.activeInHierarchy && c is Behaviour && ((Behaviour)c).enabled)
+			if (awakeAndEnabled(c) && c.gameObject.activeInHierarchy)
 				send(c, "OnDisable");
 			if (c.awoken)
 				send(c, "OnDestroy");
@@ -325,7 +324,7 @@ namespace UnityEngine
 		static void destroyTree(GameObject go, bool active)
 		{
 			foreach (Component c in go.components.ToArray())
-				if (active && c.awoken && c is Behaviour && ((Behaviour)c).enabled)
+				if (active && awakeAndEnabled(c))
 					send(c, "OnDisable");
 			foreach (Component c in go.components.ToArray())
 				if (c.awoken)
@@ -346,7 +345,7 @@ namespace UnityEngine
 			{
 				startedAny = false;
 				foreach (MonoBehaviour m in runningScripts(false))
-					if (!m.destroyed && !m.started && m.enabled && m.gameObject.activeInHierarchy)
+					if (!m.destroyed && m.enabled && m.gameObject.activeInHierarchy)
 					{
 						m.started = true;
 						startedAny = true;
@@ -387,35 +386,6 @@ namespace UnityEngine
 				if (next.target)
 					send(next.target, next.method);
 			}
-		}
-
-		static void stepCoroutines()
-		{
-			foreach (Coroutine co in coroutines.ToArray())
-			{
-				if (!co.owner || !co.owner.gameObject.activeInHierarchy)
-					coroutines.Remove(co);
-				else if (Time.time >= co.resumeAt && !step(co))
-					coroutines.Remove(co);
-			}
-		}
-
-		/// <summary>Moves a coroutine one step; false when it has ended or failed.</summary>
-		internal static bool step(Coroutine co)
-		{
-			try
-			{
-				if (!co.routine.MoveNext())
-					return false;
-			}
-			catch (Exception e)
-			{
-				report(e);
-				return false;
-			}
-			var wait = co.routine.Current as WaitForSeconds;
-			co.resumeAt = wait == null ? 0 : Time.time + wait.seconds;
-			return true;
 		}
 	}
 }

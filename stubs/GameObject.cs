@@ -108,24 +108,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>The first active object of that name.</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.AllObjects)
-				if (go.name == name && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			Engine.send(this, methodName, value);
-		}
-
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

@@ -2,13 +2,12 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		/// <summary>Each value is stored as its type letter (i, f, s) followed by its text.</summary>
+		/// <summary>Each value is stored as its type letter (i, f) followed by its text.</summary>
 		static Dictionary<string, string> values;
 
 		static string file
@@ -16,7 +15,7 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
 		}
 
-		/// <summary>One line a key: the key, a tab, the typed value; backslashes and line breaks escaped.</summary>
+		/// <summary>One line a key: the key, a tab, the typed value.</summary>
 		static Dictionary<string, string> all
 		{
 			get
@@ -29,37 +28,20 @@ namespace UnityEngine
 					{
 						string[] parts = line.Split('\t');
 						if (parts.Length == 2)
-							values[unescape(parts[0])] = unescape(parts[1]);
+							values[parts[0]] = parts[1];
 					}
 				return values;
 			}
 		}
 
-		static string escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\t", "\\t");
-		}
-
-		static string unescape(string s)
-		{
-			var text = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length)
-				{
-					c = s[++i];
-					c = c == 'n' ? '\n' : c == 't' ? '\t' : c;
-				}
-				text.Append(c);
-			}
-			return text.ToString();
-		}
-
+		/// <summary>Stores the value and writes the file at once.</summary>
 		static void set(string key, string typedValue)
 		{
 			all[key] = typedValue;
-			Save();
+			var lines = new List<string>();
+			foreach (KeyValuePair<string, string> pair in all)
+				lines.Add(pair.Key + "\t" + pair.Value);
+			File.WriteAllLines(file, lines);
 		}
 
 		static string get(string key, char type)
@@ -88,41 +70,6 @@ namespace UnityEngine
 		{
 			string value = get(key, 'f');
 			return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
-		}
-
-		public static void SetString(string key, string value)
-		{
-			set(key, "s" + value);
-		}
-
-		public static string GetString(string key, string defaultValue = "")
-		{
-			return get(key, 's') ?? defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return all.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			all.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			all.Clear();
-			Save();
-		}
-
-		public static void Save()
-		{
-			var lines = new List<string>();
-			foreach (KeyValuePair<string, string> pair in all)
-				lines.Add(escape(pair.Key) + "\t" + escape(pair.Value));
-			File.WriteAllLines(file, lines);
 		}
 
 		/// <summary>After Engine.Reset the file is read again on next use.</summary>

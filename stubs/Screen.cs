@@ -10,12 +10,8 @@ namespace UnityEngine
 
 	public enum ScreenOrientation
 	{
-		Unknown,
 		Portrait,
-		PortraitUpsideDown,
-		LandscapeLeft,
-		LandscapeRight,
-		AutoRotation
+		LandscapeLeft
 	}
 
 	public static class SystemInfo

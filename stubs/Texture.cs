@@ -7,9 +7,7 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		ARGB32 = 5,
-		RGB24 = 3,
-		RGBA32 = 4
+		RGB24 = 3
 	}
 
 	public class Texture2D : Texture

@@ -13,11 +13,9 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		/// <summary>Real time: ignores timeScale.</summary>
 		public static float realtimeSinceStartup { get { return (float)realTime; } }
-		public static int frameCount { get; private set; }
 
 		internal static void advance()
 		{
-			frameCount++;
 			realTime += 1.0 / 60;
 			deltaTime = timeScale / 60f;
 			gameTime += deltaTime;
@@ -28,7 +26,6 @@ namespace UnityEngine
 			gameTime = 0;
 			realTime = 0;
 			deltaTime = 0;
-			frameCount = 0;
 			timeScale = 1;
 		}
 	}

@@ -18,12 +18,5 @@ namespace UnityEngine
 		public Vector3 min { get { return center - extents; } }
 
 		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 low = min;
-			Vector3 high = max;
-			return point.x >= low.x && point.x <= high.x && point.y >= low.y && point.y <= high.y && point.z >= low.z && point.z <= high.z;
-		}
 	}
 }

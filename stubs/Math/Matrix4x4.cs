@@ -104,23 +104,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Translation, then rotation, then scale: a point is scaled, rotated and moved.</summary>
-		public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale)
-		{
-			Vector3 axisX = rotation * new Vector3(scale.x, 0f, 0f);
-			Vector3 axisY = rotation * new Vector3(0f, scale.y, 0f);
-			Vector3 axisZ = rotation * new Vector3(0f, 0f, scale.z);
-			Matrix4x4 result = identity;
-			for (int row = 0; row < 3; row++)
-			{
-				result[row, 0] = axisX[row];
-				result[row, 1] = axisY[row];
-				result[row, 2] = axisZ[row];
-				result[row, 3] = position[row];
-			}
-			return result;
-		}
-
 		/// <summary>The point transformed, with the projective divide.</summary>
 		public Vector3 MultiplyPoint(Vector3 point)
 		{
@@ -142,24 +125,6 @@ namespace UnityEngine
 				m[1, 0] * v.x + m[1, 1] * v.y + m[1, 2] * v.z + m[1, 3] * v.w,
 				m[2, 0] * v.x + m[2, 1] * v.y + m[2, 2] * v.z + m[2, 3] * v.w,
 				m[3, 0] * v.x + m[3, 1] * v.y + m[3, 2] * v.z + m[3, 3] * v.w);
-		}
-
-		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			Matrix4x4 result = new Matrix4x4();
-			for (int row = 0; row < 4; row++)
-			{
-				for (int column = 0; column < 4; column++)
-				{
-					float sum = 0f;
-					for (int k = 0; k < 4; k++)
-					{
-						sum += lhs[row, k] * rhs[k, column];
-					}
-					result[row, column] = sum;
-				}
-			}
-			return result;
 		}
 	}
 }

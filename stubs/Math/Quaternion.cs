@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Quaternion: a rotation, with Euler angles in degrees applied z, then x, then y, as Unity does.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -204,32 +203,6 @@ namespace UnityEngine
 			Vector3 axis = new Vector3(rotation.x, rotation.y, rotation.z);
 			Vector3 t = Vector3.Cross(axis, point) * 2f;
 			return point + t * rotation.w + Vector3.Cross(axis, t);
-		}
-
-		/// <summary>Equal when the two describe nearly the same rotation.</summary>
-		public static bool operator ==(Quaternion a, Quaternion b)
-		{
-			return Dot(a, b) > 1f - 1e-6f;
-		}
-
-		public static bool operator !=(Quaternion a, Quaternion b)
-		{
-			return !(a == b);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Quaternion && x.Equals(((Quaternion)other).x) && y.Equals(((Quaternion)other).y) && z.Equals(((Quaternion)other).z) && w.Equals(((Quaternion)other).w);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

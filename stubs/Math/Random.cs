@@ -4,25 +4,11 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random generator = new System.Random();
-		private static int lastSeed;
 
-		/// <summary>Setting it restarts the generator from that seed.</summary>
-		public static int seed
-		{
-			get { return lastSeed; }
-			set { InitState(value); }
-		}
-
+		/// <summary>Restarts the generator from that seed.</summary>
 		public static void InitState(int newSeed)
 		{
-			lastSeed = newSeed;
 			generator = new System.Random(newSeed);
-		}
-
-		/// <summary>A number in [0, 1].</summary>
-		public static float value
-		{
-			get { return (float)generator.NextDouble(); }
 		}
 
 		/// <summary>A float from min to max.</summary>

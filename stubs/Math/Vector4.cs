@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Vector4: four floats (a clip plane, a homogeneous point, NGUI's clip region).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Vector4
@@ -32,11 +30,6 @@ namespace UnityEngine
 		public static implicit operator Vector4(Vector3 v)
 		{
 			return new Vector4(v.x, v.y, v.z, 0f);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

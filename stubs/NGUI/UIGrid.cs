@@ -7,11 +7,6 @@ public class UIGrid : MonoBehaviour
 {
 	public enum Sorting
 	{
-		None,
-		Alphabetic,
-		Horizontal,
-		Vertical,
-		Custom,
 		ByNumber
 	}
 

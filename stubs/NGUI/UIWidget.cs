@@ -19,7 +19,6 @@ public class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
 	public int width = 100;
-	public int height = 100;
 }
 
 public class UILabel : UIWidget

@@ -1,20 +1,18 @@
-// Stand-in for UnityEngine's BoxCollider: a box shape of the given size around center (object space).
+// Stand-in for UnityEngine's BoxCollider: a box shape of the given size around the object's position.
 namespace UnityEngine
 {
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 
 		/// <summary>The box in the world, scaled by the object's lossy scale; the object's rotation is ignored.</summary>
 		public override Bounds bounds
 		{
 			get
 			{
-				Vector3 scale = transform.lossyScale;
-				Vector3 worldSize = Vector3.Scale(size, scale);
+				Vector3 worldSize = Vector3.Scale(size, transform.lossyScale);
 				worldSize = new Vector3(Mathf.Abs(worldSize.x), Mathf.Abs(worldSize.y), Mathf.Abs(worldSize.z));
-				return new Bounds(transform.position + Vector3.Scale(center, scale), worldSize);
+				return new Bounds(transform.position, worldSize);
 			}
 		}
 	}

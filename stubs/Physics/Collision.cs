@@ -4,17 +4,10 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
-		/// <summary>The other object's Rigidbody, or null.</summary>
-		public Rigidbody rigidbody;
-		public Transform transform;
 
 		internal Collision(Collider other)
 		{
-			collider = other;
 			gameObject = other.gameObject;
-			transform = other.transform;
-			rigidbody = other.gameObject.GetComponent<Rigidbody>();
 		}
 	}
 }

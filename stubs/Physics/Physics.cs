@@ -14,10 +14,10 @@ namespace UnityEngine
 		private static HashSet<(SphereCollider, BoxCollider)> touching = new HashSet<(SphereCollider, BoxCollider)>();
 
 		/// <summary>
-		/// One fixed step of dt seconds, called by Engine.Frame: moves every body that is not kinematic,
-		/// then pushes spheres on bodies out of the boxes they overlap and sends OnCollisionEnter, or
-		/// OnCollisionStay while a pair keeps touching, to both objects. Boxes are treated as axis-aligned:
-		/// their objects' rotation is ignored. Spheres do not meet spheres.
+		/// One fixed step of dt seconds, called by Engine.Frame: moves every body, then pushes spheres on
+		/// bodies out of the boxes they overlap and sends OnCollisionEnter, or OnCollisionStay while a pair
+		/// keeps touching, to both objects. Boxes are treated as axis-aligned: their objects' rotation is
+		/// ignored. Spheres do not meet spheres.
 		/// </summary>
 		internal static void Simulate(float dt)
 		{
@@ -30,13 +30,13 @@ namespace UnityEngine
 					continue;
 				}
 				Rigidbody body = go.GetComponent<Rigidbody>();
-				if (body != null && !body.isKinematic)
+				if (body != null)
 				{
 					bodies.Add(body);
 				}
 				foreach (BoxCollider box in go.GetComponents<BoxCollider>())
 				{
-					if (box.enabled && !box.isTrigger)
+					if (box.enabled)
 					{
 						boxes.Add(box);
 					}
@@ -54,7 +54,7 @@ namespace UnityEngine
 			{
 				foreach (SphereCollider sphere in body.gameObject.GetComponents<SphereCollider>())
 				{
-					if (!sphere.enabled || sphere.isTrigger)
+					if (!sphere.enabled)
 					{
 						continue;
 					}
@@ -79,16 +79,11 @@ namespace UnityEngine
 
 		private static void move(Rigidbody body, float dt)
 		{
-			body.velocity += body.pendingAcceleration * dt + body.pendingVelocityChange;
+			body.velocity += body.pendingAcceleration * dt;
 			body.pendingAcceleration = Vector3.zero;
-			body.pendingVelocityChange = Vector3.zero;
 			if (body.useGravity)
 			{
 				body.velocity += gravity * dt;
-			}
-			if (body.drag > 0f)
-			{
-				body.velocity *= Mathf.Max(0f, 1f - body.drag * dt);
 			}
 			body.position += body.velocity * dt;
 
@@ -106,7 +101,7 @@ namespace UnityEngine
 		/// </summary>
 		private static bool pushOut(Rigidbody body, SphereCollider sphere, BoxCollider box)
 		{
-			Vector3 center = sphere.worldCenter;
+			Vector3 center = sphere.transform.position;
 			float radius = sphere.worldRadius;
 			Bounds bounds = box.bounds;
 			Vector3 min = bounds.min;

@@ -1,16 +1,9 @@
-// Stand-in for UnityEngine's SphereCollider: a sphere shape of the given radius around center (object space).
+// Stand-in for UnityEngine's SphereCollider: a sphere shape of the given radius around the object's position.
 namespace UnityEngine
 {
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
-
-		/// <summary>The sphere's center in the world; the object's rotation is ignored.</summary>
-		internal Vector3 worldCenter
-		{
-			get { return transform.position + Vector3.Scale(center, transform.lossyScale); }
-		}
 
 		/// <summary>The radius times the largest axis of the object's lossy scale, as Unity scales it.</summary>
 		internal float worldRadius
@@ -27,7 +20,7 @@ namespace UnityEngine
 			get
 			{
 				float diameter = worldRadius * 2f;
-				return new Bounds(worldCenter, new Vector3(diameter, diameter, diameter));
+				return new Bounds(transform.position, new Vector3(diameter, diameter, diameter));
 			}
 		}
 	}

@@ -7,6 +7,5 @@ namespace UnityEngine.UI
 
 	public class Text : MonoBehaviour
 	{
-		public string text;
 	}
 }
