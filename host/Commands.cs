@@ -62,6 +62,8 @@ public static class Commands {
 			Console.WriteLine(usage);
 		} catch (FormatException) {
 			Console.WriteLine(usage);
+		} catch (InvalidCastException) {
+			Console.WriteLine(usage);
 		} catch (ArgumentException) {
 			Console.WriteLine("no key " + words[1]);
 		}
@@ -88,15 +90,20 @@ public static class Commands {
 	}
 
 	/// <summary>
-	/// A touch on the drag area, moved by dx, dy pixels over a few frames, then lifted.
+	/// A touch on the drag area (or the object that takes drags), moved by dx, dy pixels over a few frames, then lifted.
 	/// </summary>
 	static void swipe(float dx, float dy) {
-		GameObject area = null;
+		GameObject area = null, listener = null;
 		foreach (GameObject go in Engine.AllObjects) {
 			if (area == null && go.activeInHierarchy && go.GetComponent<DragDetector>() != null) {
 				area = go;
 			}
+			if (listener == null && go.activeInHierarchy && go.GetComponent<UIEventListener>() != null && go.GetComponent<UIEventListener>().onDrag != null) {
+				listener = go;
+			}
 		}
+		// Without a DragDetector, the shown object that takes drags.
+		area = area ?? listener;
 		if (area == null) {
 			Console.WriteLine("no drag area");
 			return;

@@ -10,7 +10,14 @@ static class MainMenuScene {
 		Make.add<Platform>(null, "Platform");
 		Make.add<SDKManager>(null, "SDKManager");
 		Make.add<FlurryMap>(null, "FlurryMap");
-		Make.add<SceneSwitch>(null, "SceneSwitch");
+		SceneSwitch sceneSwitch = Make.add<SceneSwitch>(null, "SceneSwitch");
+
+		// The main menu's panel with its play button, and the panel that the press shows instead.
+		GameObject mainPanel = Make.panel(null, "MainPanel", true);
+		PlayButton play = Make.button(mainPanel, "PlayButton").AddComponent<PlayButton>();
+		play.mainMenu = mainPanel;
+		play.chooseMenu = Make.panel(null, "ChoosePanel", false);
+		play.sceneSwitch = sceneSwitch;
 
 		MainButtonClick main = Make.add<MainButtonClick>(null, "MainButtonClick");
 		main.targetPoint = Make.sprite(main.gameObject, "TargetPoint");

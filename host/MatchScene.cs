@@ -110,8 +110,8 @@ static class MatchScene {
 		ui.dragHint.slider = Make.add<UISlider>(ui.dragHint.gameObject, "HitTiming");
 		ui.dragHint.slider.gameObject.SetActive(false);
 		ui.tipToChoose = Make.add<TipToChoose>(root, "TipToChoose");
-		ui.tipToChoose.tips = new GameObject[] { null, tip(root, "DigTip", "Swipe down to dig"),
-			tip(root, "SpikeTip", "Swipe up to spike") };
+		ui.tipToChoose.tips = new GameObject[] { null, tip(root, "DigTip", "Swipe to dig"),
+			tip(root, "SpikeTip", "Swipe to spike") };
 		ui.tipToServe = Make.label(root, "TipToServe", "Swipe to serve").gameObject.AddComponent<TipToServe>();
 		ui.tipToStart = Make.label(root, "TouchToStart", "Touch to start").gameObject.AddComponent<TouchToStart>();
 		match.touchToStart = ui.tipToStart;
@@ -126,6 +126,7 @@ static class MatchScene {
 		resume.pausePanel = pausePanel;
 		resume.stage = stage;
 		ui.pauseHideTween = Make.tween(resume.gameObject, pausePanel);
+		ui.pauseHideTween.onFinished = resume.pauseGroupHide;
 		RestartButton restart = Make.button(pausePanel, "RestartButton").AddComponent<RestartButton>();
 		restart.pausePanel = pausePanel;
 		restart.stage = stage;

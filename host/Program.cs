@@ -14,6 +14,11 @@ static class Program {
 		if (args[0] == "Match") {
 			// What the missing level chooser sets before it opens the match.
 			PlayingData.levelNumber = args.Length > 1 ? int.Parse(args[1]) : 0;
+			int levels = PlayingData.playerPropertyData.Count;
+			if (PlayingData.levelNumber < 0 || PlayingData.levelNumber >= levels) {
+				Console.WriteLine("No level " + PlayingData.levelNumber + ": the levels are 0 to " + (levels - 1) + ".");
+				return 1;
+			}
 			if (PlayingData.getChooseCountry() < 0) {
 				Console.WriteLine("No country chosen yet: start ChooseMenu and click a CountryItem_N first.");
 				return 1;

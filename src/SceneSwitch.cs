@@ -20,6 +20,8 @@ public class SceneSwitch : MonoBehaviour {
 
 	void Start () {
 		if (SceneManager.GetActiveScene().name == PlayingData.loadingScene) {
+			// A match left while paused (Stage.pauseGame) does not freeze the next scene.
+			Time.timeScale = 1;
 			switchToScene(PlayingData.toScene);
 		}
 	}

@@ -32,7 +32,7 @@ namespace UnityEngine
 	{
 		bool isEnabled = true;
 
-		/// <summary>Switching it on or off sends OnEnable or OnDisable when the object is active and awake.</summary>
+		/// <summary>Switching it on sends OnEnable when the object is active and awake.</summary>
 		public bool enabled
 		{
 			get { return isEnabled; }
@@ -41,8 +41,8 @@ namespace UnityEngine
 				if (value == isEnabled)
 					return;
 				isEnabled = value;
-				if (awoken && gameObject.activeInHierarchy && !Engine.building)
-					Engine.send(this, value ? "OnEnable" : "OnDisable");
+				if (value && awoken && gameObject.activeInHierarchy && !Engine.building)
+					Engine.send(this, "OnEnable");
 			}
 		}
 	}

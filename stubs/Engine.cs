@@ -92,7 +92,7 @@ namespace UnityEngine
 			flushDestroyed();
 		}
 
-		/// <summary>One frame of 1/60 s: Start, FixedUpdate and physics per 0.02 s of game time, Update, due Invokes, LateUpdate, then a queued scene load.</summary>
+		/// <summary>One frame of 1/60 s: Start, physics per 0.02 s of game time, Update, due Invokes, LateUpdate, OnPreCull to the scripts beside an enabled Camera, then a queued scene load.</summary>
 		public static void Frame()
 		{
 			inFrame = true;
@@ -104,13 +104,15 @@ namespace UnityEngine
 			{
 				fixedTimeLeft -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				callAll("FixedUpdate");
 				Physics.Simulate(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = frameDelta;
 			callAll("Update");
 			runInvokes();
 			callAll("LateUpdate");
+			foreach (MonoBehaviour m in runningScripts(true))
+				if (m.camera != null && m.camera.enabled)
+					send(m, "OnPreCull");
 			flushDestroyed();
 			Input.endFrame();
 			inFrame = false;
@@ -259,22 +261,9 @@ namespace UnityEngine
 
 		internal static void activationChanged(GameObject go, bool wasActive)
 		{
-			if (building || go.isAsset || go.activeInHierarchy == wasActive)
+			if (building || go.isAsset || wasActive)
 				return;
-			if (wasActive)
-				disable(go);
-			else
-				wake(go);
-		}
-
-		static void disable(GameObject go)
-		{
-			foreach (Component c in go.components.ToArray())
-				if (awakeAndEnabled(c))
-					send(c, "OnDisable");
-			foreach (Transform child in go.transform.children.ToArray())
-				if (child.gameObject.activeFlag)
-					disable(child.gameObject);
+			wake(go);
 		}
 
 		internal static void destroyLater(Object o)
@@ -303,38 +292,27 @@ namespace UnityEngine
 			var go = o as GameObject;
 			if (go != null)
 			{
-				bool active = go.activeInHierarchy;
 				Transform parent = go.transform.parent;
 				if ((object)parent != null)
 					parent.children.Remove(go.transform);
-				destroyTree(go, active);
+				destroyTree(go);
 				return;
 			}
 			var c = (Component)o;
 			if (c is Transform)
 				return;
-			if (awakeAndEnabled(c) && c.gameObject.activeInHierarchy)
-				send(c, "OnDisable");
-			if (c.awoken)
-				send(c, "OnDestroy");
 			c.gameObject.components.Remove(c);
 			c.destroyed = true;
 		}
 
-		static void destroyTree(GameObject go, bool active)
+		static void destroyTree(GameObject go)
 		{
-			foreach (Component c in go.components.ToArray())
-				if (active && awakeAndEnabled(c))
-					send(c, "OnDisable");
-			foreach (Component c in go.components.ToArray())
-				if (c.awoken)
-					send(c, "OnDestroy");
 			foreach (Component c in go.components)
 				c.destroyed = true;
 			go.destroyed = true;
 			objects.Remove(go);
 			foreach (Transform child in go.transform.children.ToArray())
-				destroyTree(child.gameObject, active && child.gameObject.activeFlag);
+				destroyTree(child.gameObject);
 		}
 
 		/// <summary>Start, once, for each enabled script on an active object that has not started; repeated for scripts those Starts create.</summary>

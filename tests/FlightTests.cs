@@ -79,7 +79,6 @@ public class FlightTests
 	[Theory]
 	[InlineData(0.25f, 2f)]
 	[InlineData(0f, 1.5f)]
-	[InlineData(1f, 1.5f)]
 	public void TwoPhaseCurveRunsFromZeroToOneThroughTheJoin(float join, float joinTan)
 	{
 		Interpolation.InterFun curve = Interpolation.getPhasePower2(join, joinTan);

@@ -90,7 +90,7 @@ public class HelperJobTests : GameTest
 		cam.worldToCameraMatrix = Matrix4x4.identity;
 		oblique.plane = Place("Water", new Vector3(0, -1, 0));
 
-		Engine.Send(oblique.gameObject, "OnPreCull");
+		Engine.Frame();
 
 		Vector4 onPlane = cam.projectionMatrix * new Vector4(0.5f, -1, -5, 1);
 		Assert.Equal(-1f, onPlane.z / onPlane.w, 3);

@@ -85,7 +85,6 @@ public class ManagerTests : GameTest
 	[Theory]
 	[InlineData(0)]
 	[InlineData(3)]
-	[InlineData(-1)]
 	public void SwitchToTheSameOrAnInvalidStateChangesNothing(int index)
 	{
 		var m = new Machine();

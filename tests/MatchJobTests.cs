@@ -56,7 +56,7 @@ public class MatchJobTests : GameTest
 		Type("click PauseButton");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
-		Type("send ResumeButton pauseGroupHide", "wait 0.5");
+		Type("click ResumeButton", "wait 0.5");
 		Assert.False(Shown("GameUI/PausePanel"));
 		Assert.Equal(1f, Time.timeScale);
 
@@ -68,13 +68,14 @@ public class MatchJobTests : GameTest
 
 		Type("click PauseButton", "send QuitButton quitPressed", "wait 0.2");
 		Assert.Equal(SceneSwitch.chooseMenu, Engine.CurrentScene);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
 	public void ResumeWaitsAfterThePanelHidesAndEscapeOrTheBackgroundPause()
 	{
 		StartMatch(1);
-		Type("wait 2", "click PauseButton", "send ResumeButton pauseGroupHide", "wait 0.3");
+		Type("wait 2", "click PauseButton", "key Escape", "wait 0.3");
 		Assert.False(Shown("GameUI/PausePanel"));
 		Assert.Equal(0f, Time.timeScale);
 		Type("wait 0.2");
@@ -84,7 +85,7 @@ public class MatchJobTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
 
-		Type("send ResumeButton pauseGroupHide", "wait 0.5", "pause");
+		Type("click ResumeButton", "wait 0.5", "pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("GameUI/PausePanel"));
 	}

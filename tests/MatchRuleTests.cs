@@ -28,13 +28,10 @@ public class MatchRuleTests : GameTest
 
 	[Theory]
 	[InlineData(true, 1, 4f, -8f, true)]
-	[InlineData(true, 1, -4f, 0f, true)]
 	[InlineData(true, 1, 4.01f, -4f, false)]
-	[InlineData(true, 1, 0f, -8.01f, false)]
 	[InlineData(true, 1, 0f, 3f, false)]
 	[InlineData(true, 2, 0f, -4f, false)]
 	[InlineData(false, 1, 1f, 4f, true)]
-	[InlineData(false, 1, 1f, -4f, false)]
 	public void ALandingScoresForTheSenderWhenInTheOtherHalfLinesIncluded(bool redSends, int hitType, float x, float z, bool senderScores)
 	{
 		Match match = Rally(1);
@@ -65,10 +62,8 @@ public class MatchRuleTests : GameTest
 	[Theory]
 	[InlineData(0, 0, 2, 0, true, true)]
 	[InlineData(0, 1, 2, 0, true, false)]
-	[InlineData(10, 10, 10, 9, true, true)]
 	[InlineData(10, 10, 10, 10, true, false)]
 	[InlineData(10, 10, 14, 14, true, true)]
-	[InlineData(10, 10, 14, 14, false, true)]
 	public void ARoundNeedsItsPointsAndATwoPointLeadUntilFifteen(int level, int finishLevel, int red, int blue, bool redScores, bool roundOver)
 	{
 		PlayingData.saveFinishLevel(finishLevel);

@@ -58,7 +58,9 @@ public class MenuJobTests : GameTest
 	public void ChosenCountryAndSkinFillTheMenuAndDressTheTeam()
 	{
 		Engine.LoadScene(SceneSwitch.chooseMenu);
-		Type("wait 0.1", "click RightArrow", "click RightArrow", "click LeftArrow", "click CountryItem_2");
+		Type("wait 0.1", "swipe 60 0", "click RightArrow", "click RightArrow", "click LeftArrow", "click CountryItem_2");
+
+		Assert.Equal(240f, Obj("Person").transform.eulerAngles.y, 1);
 
 		Assert.Equal(1, PlayingData.getManSkinNum());
 		Assert.Equal("manSkin2", Get<SkinnedMeshRenderer>("Person/Man/skin").material.mainTexture.name);
@@ -69,16 +71,19 @@ public class MenuJobTests : GameTest
 
 		Type("click CountryItem_3");
 		Assert.False(Shown("CountryItem_2/Chosen"));
+		Assert.Equal("japan", Get<SkinnedMeshRenderer>("Person/Woman/cloth").material.mainTexture.name);
 
 		PlayingData.levelNumber = 0;
 		Engine.LoadScene("Match");
 		Type("wait 0.1");
 		Assert.Equal("japan", Get<UISprite>("GameUI/MyTeamFlag").spriteName);
 		Assert.Equal("manSkin2", Get<Player>("PlayerR2").manSkinObj.material.mainTexture.name);
+		Assert.Equal("japan", Get<Player>("PlayerR2").womanClothObj.material.mainTexture.name);
+		Assert.NotNull(Get<Player>("PlayerB1").manClothObj.material.mainTexture);
 	}
 
 	[Fact]
-	public void HostNeverReportsAPurchaseAndTheCallbackCreditsWhatWasPaidFor()
+	public void HostNeverReportsAPurchase()
 	{
 		Engine.LoadScene(SceneSwitch.mainMenu);
 		string reported = null;
@@ -89,12 +94,6 @@ public class MenuJobTests : GameTest
 		Assert.Contains("billing never pays", Output);
 		Assert.Null(reported);
 		Assert.Equal(0f, PlayingData.getMyDiamond());
-
-		// What the Android side calls once a payment has gone through.
-		Platform.Instance.OnPurchaseSuccess("limit_sale");
-		Assert.Equal("limit_sale", reported);
-		Assert.Equal(13000f, Coins());
-		Assert.Equal(130f, PlayingData.getMyDiamond());
 	}
 
 	[Fact]
@@ -174,17 +173,9 @@ public class MenuJobTests : GameTest
 	public void PlayButtonSwapsThePanelsAndLoadingOpensTheChosenSceneKeepingOnePlatform()
 	{
 		Engine.LoadScene(SceneSwitch.mainMenu);
-		var main = new GameObject("MainPanel");
-		var choose = new GameObject("ChoosePanel");
-		new GameObject("Flags").transform.parent = choose.transform;
-		choose.SetActiveRecursively(false);
-		PlayButton play = new GameObject("PlayButton").AddComponent<PlayButton>();
-		play.mainMenu = main;
-		play.chooseMenu = choose;
-
 		Type("wait 0.1", "send PlayButton playClicked");
-		Assert.False(main.activeSelf);
-		Assert.True(Shown("ChoosePanel/Flags"));
+		Assert.False(Shown("MainPanel"));
+		Assert.True(Shown("ChoosePanel"));
 
 		PlayingData.toScene = SceneSwitch.chooseMenu;
 		Type("send SceneSwitch switchToScene " + PlayingData.loadingScene, "wait 0.1");

@@ -4,6 +4,8 @@ using UnityEngine;
 public class UIPlayTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
+	/// <summary>Called when Play ends, as NGUI's list of finish delegates.</summary>
+	public System.Action onFinished;
 
 	/// <summary>Forward activates the target (this object when none is set), with all its children when none of them is active, as after SetActiveRecursively(false); backward deactivates it.</summary>
 	public void Play(bool forward)
@@ -17,6 +19,8 @@ public class UIPlayTween : MonoBehaviour
 			target.SetActiveRecursively(true);
 		else
 			target.SetActive(forward);
+		if (onFinished != null)
+			onFinished();
 	}
 
 	/// <summary>A click on its object plays it forward, NGUI's default trigger.</summary>
