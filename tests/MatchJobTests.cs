@@ -2,11 +2,48 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The match as a user plays it through the host: to its end, the first-match lessons, pause,
-/// resume, restart and leave, with the branches under pausing and restarting.
+/// The match as a user plays it through the host: to a win by the user's own hits and to a loss,
+/// the first-match lessons, pause, resume, restart and leave, with the branches under pausing and
+/// restarting.
 /// </summary>
 public class MatchJobTests : GameTest
 {
+	[Fact]
+	public void UserServesDigsAndSpikesToTheWinAndItsReward()
+	{
+		StartMatch(0);
+		const string bar = "GameUI/DragHint/HitTiming";
+
+		// In the first match the computer only sends the ball back, so each point is the user's: a
+		// touch tosses the serve, then each hit is swiped once its timing bar is half full, the serve
+		// and the spike up, the dig between them down.
+		bool up = true;
+		while (Time.time < 90 && !Shown("GameUI/VectoryPanel") && !Shown("GameUI/FailPanel/ButtonArea"))
+		{
+			if (Shown(bar) && Get<UISlider>(bar).value >= 0.5f)
+			{
+				Type(up ? "swipe 0 150" : "swipe 0 -150");
+				up = !up;
+				while (Shown(bar))
+					Engine.Frame();
+			}
+			else if (Shown("GameUI/TouchToStart"))
+			{
+				Type("swipe 0 200");
+				up = true;
+			}
+			else
+				Engine.Frame();
+		}
+		Type("wait 5");
+
+		Assert.True(Shown("GameUI/VectoryPanel/ButtonArea"));
+		Assert.Equal("3", Text("GameUI/MyScore"));
+		Assert.Equal("0", Text("GameUI/OppoScore"));
+		Assert.Equal("x100", Text("GameUI/VectoryPanel/RewardNumber"));
+		Assert.Equal(100f, PlayerPrefs.GetFloat("myCoin"));
+	}
+
 	[Fact]
 	public void MatchPlaysToItsEndAndPaysTheLoser()
 	{
