@@ -90,7 +90,8 @@ public static class Commands {
 	}
 
 	/// <summary>
-	/// A touch on the drag area (or the object that takes drags), moved by dx, dy pixels over a few frames, then lifted.
+	/// A touch on the drag area (or the object that takes drags), moved by dx, dy pixels over a few
+	/// frames, then lifted.
 	/// </summary>
 	static void swipe(float dx, float dy) {
 		GameObject area = null, listener = null;
