@@ -114,8 +114,8 @@ public class PlayerState : AbstractState, UpdatableState
 	}
 
 	/// <summary>
-	/// The partner dug or received the ball to this player: it sets the ball if it can, else
-	/// receives it.
+	/// The partner dug or received the ball to this player: it spikes a bonus pass and sets any
+	/// other if it can, else receives it.
 	/// </summary>
 	protected void setUpPartnerPass(MatchEvent e)
 	{
@@ -124,7 +124,8 @@ public class PlayerState : AbstractState, UpdatableState
 		if (click != null && click.clicker.team == player.team && click.clicker != player
 			&& click.phase == PlayerClickBall.CONTACT && click.intentForPartner())
 		{
-			playerStateM.switchState(playerStateM.getNextClickState(new int[] { PlayerStates.SetUpBall }, PlayerStates.RecevieBall));
+			int candidate = click.getIsBonus() ? PlayerStates.SpikeBall : PlayerStates.SetUpBall;
+			playerStateM.switchState(playerStateM.getNextClickState(new int[] { candidate }, PlayerStates.RecevieBall));
 		}
 	}
 

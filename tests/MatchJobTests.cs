@@ -2,9 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The match as a user plays it through the host: to a win by the user's own hits and to a loss,
-/// the first-match lessons, pause, resume, restart and leave, with the branches under pausing and
-/// restarting.
+/// The match as a user plays it through the host: to a win by the user's own hits, a receive in
+/// the bar's green that the partner spikes, and to a loss, the first-match lessons, pause, resume,
+/// restart and leave, with the branches under pausing and restarting.
 /// </summary>
 public class MatchJobTests : GameTest
 {
@@ -42,6 +42,43 @@ public class MatchJobTests : GameTest
 		Assert.Equal("0", Text("GameUI/OppoScore"));
 		Assert.Equal("x100", Text("GameUI/VectoryPanel/RewardNumber"));
 		Assert.Equal(100f, PlayerPrefs.GetFloat("myCoin"));
+	}
+
+	[Fact]
+	public void ReceiveInTheGreenIsSpikedByThePartner()
+	{
+		Match match = StartMatch(1);
+		const string bar = "GameUI/DragHint/HitTiming";
+		Player receiver = match.redTeam.getPlayer(Player.PlayerRole.MainPlayer);
+		Player partner = match.redTeam.getFriendPlayer(receiver);
+
+		// The user serves at half the bar and waits for the return, swiped down at 0.85 or more.
+		while (Time.time < 60 && !(Shown(bar) && receiver.getPlayerState() == PlayerStates.RecevieBall && Get<UISlider>(bar).value >= 0.85f))
+		{
+			if (Shown(bar) && receiver.getPlayerState() == PlayerStates.ServeBall && Get<UISlider>(bar).value >= 0.5f)
+			{
+				Type("swipe 0 150");
+				while (Shown(bar))
+					Engine.Frame();
+			}
+			else if (Shown("GameUI/TouchToStart"))
+				Type("swipe 0 200");
+			else
+				Engine.Frame();
+		}
+		Type("swipe 0 -150");
+		string score = Text("GameUI/MyScore"), oppoScore = Text("GameUI/OppoScore");
+
+		bool spiked = false, setUp = false;
+		for (int i = 0; i < 600 && Text("GameUI/MyScore") == score && Text("GameUI/OppoScore") == oppoScore; i++)
+		{
+			Engine.Frame();
+			spiked |= partner.getPlayerState() == PlayerStates.SpikeBall;
+			setUp |= partner.getPlayerState() == PlayerStates.SetUpBall;
+		}
+		Assert.True(spiked);
+		Assert.False(setUp);
+		Assert.Equal(oppoScore, Text("GameUI/OppoScore"));
 	}
 
 	[Fact]
