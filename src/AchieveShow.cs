@@ -70,7 +70,7 @@ public class AchieveShow : MonoBehaviour
                             rwString[(int)AchieveCT.achieveState.number],
                             rwString[(int)AchieveCT.achieveState.rewardType],
                             rwString[(int)AchieveCT.achieveState.rewardNum],
-                            (registNumber + 6 * 10).ToString(), registNumber);
+                            (registNumber + 3 * 10).ToString(), registNumber);
             }
             else
             {
@@ -84,9 +84,9 @@ public class AchieveShow : MonoBehaviour
         }
         else
         {
-            // The name must be numeric; +60 moves a fully collected chain lower in the number
-            // sort.
-            gameObject.name = (int.Parse(gameObject.name) + 60).ToString();
+            // The name must be numeric; +200, as AchieveCT names such a row, moves a fully
+            // collected chain to the end of the number sort.
+            gameObject.name = (int.Parse(gameObject.name) + 200).ToString();
             collectButton.SetActiveRecursively(false);
         }
         transform.parent.GetComponent<UIGrid>().sorting = UIGrid.Sorting.ByNumber;

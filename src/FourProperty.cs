@@ -11,6 +11,7 @@ public class FourProperty : MonoBehaviour
 	public UISlider[] barTexture = new UISlider[4];
 	public UIPlayTween[] barPlayTween = new UIPlayTween[4];
 	public Material shiningMaterial;
+	private bool isMan = true;
 	private void Awake()
 	{
 		instance = this;
@@ -52,6 +53,7 @@ public class FourProperty : MonoBehaviour
 	}
 	public void setMyValue(bool isMan)
 	{
+		this.isMan = isMan;
 		// Property indices alternate between the two players: even indices are read when isMan is
 		// true, odd ones otherwise.
 		if (isMan)
@@ -73,13 +75,13 @@ public class FourProperty : MonoBehaviour
 	{
 		if (barNumber == 0 || barNumber == 1)
 		{
-			// The bar indices 0 to 3 are also passed straight to getPropertyNum; bars 0 and 1 use
-			// the 200 scale, 2 and 3 the 100 scale.
-			this.barTexture[barNumber].value = PlayingData.getPropertyNum(barNumber) / FourProperty.FULLVALUE;
+			// Bar n shows property 2n for the man and 2n+1 for the woman, as setMyValue last chose;
+			// bars 0 and 1 use the 200 scale, 2 and 3 the 100 scale.
+			this.barTexture[barNumber].value = PlayingData.getPropertyNum(barNumber * 2 + (isMan ? 0 : 1)) / FourProperty.FULLVALUE;
 		}
 		if (barNumber == 2 || barNumber == 3)
 		{
-			this.barTexture[barNumber].value = PlayingData.getPropertyNum(barNumber) / FourProperty.FULLVALUEACC;
+			this.barTexture[barNumber].value = PlayingData.getPropertyNum(barNumber * 2 + (isMan ? 0 : 1)) / FourProperty.FULLVALUEACC;
 		}
 		// The label on the tween object shows the gain, so 5 reads "+5" before the tween plays
 		// forward.

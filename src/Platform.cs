@@ -293,6 +293,7 @@ public class Platform : MonoBehaviour
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         string imagePath = Application.persistentDataPath + "/" + DateTime.Now.ToFileTime() + ".png";
         File.WriteAllBytes(imagePath, screenshot);
 

@@ -64,7 +64,7 @@ public class PlayerClickBall : MatchEvent, Pools.Poolable  {
 		this.forPartner = forPartner;
 	}
 	
-	private bool isBonus = true;
+	private bool isBonus = false;
 	public void setIsBonus(bool Bonus) {
 		isBonus = Bonus;
 	}

@@ -75,11 +75,11 @@ public class SetUpBall : AbstractClickBall, PlayerStates.CandidateClickState{
         if (p.team.getClickType(1) != PlayerClickBall.DIG) y += 1.9f;
         float x = fp.x;
         float z = MathU.randF(0.3f, 0.7f)*p.getWhichPartGround();
-        // The partner's distance to the target. Over 5 moves the target one unit in z, and over 3
-        // adds 2 to the height.
+        // The partner's distance to the target. Over 5 moves the target one unit back from the
+        // net, on this side, and over 3 adds 2 to the height.
         float dis = (fp-new Vector3(x,0,z)).magnitude;
         if (dis > 5) {
-            z--;
+            z += p.getWhichPartGround();
             Debug.Log("after setup, partner need run : " + dis+"  self:" + p.name);
         }
         if (dis > 3) y += 2;

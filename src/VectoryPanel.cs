@@ -53,9 +53,11 @@ public class VectoryPanel : MonoBehaviour {
 		// Only one reward icon stays visible, and the currency it shows is the one that gets
 		// credited.
 		if(isCoin){
+			coinReward.GetComponent<UISprite>().enabled = true;
 			diamondReward.GetComponent<UISprite>().enabled = false;
 			PlayingData.addMyCoin(rewardNumberText);
 		}else{
+			diamondReward.GetComponent<UISprite>().enabled = true;
 			coinReward.GetComponent<UISprite>().enabled = false;
 			PlayingData.addMyDiamond(rewardNumberText);
 		}

@@ -89,7 +89,8 @@ public class VideoAdsCT :MonoBehaviour
   }
   void OnEnable()
   {
-	this.gameObject.SetActiveRecursively(false);
+	if (Platform.setVideoNone)
+		this.gameObject.SetActiveRecursively(false);
   }
   
   

@@ -116,9 +116,9 @@ public class VolleyBall : MatchBehavior
 		pos.z = transform.position.z;
         shadow.transform.position = pos;
 		
-		// Scale shrinks linearly with pos.y, which is the shadow's own height, not the ball's. At
-		// y=2 it is 1.6, at y=7 it is 0 and is clamped to 0.03.
-		float shadowAlpha = Mathf.Clamp(1.6f * (1 - (pos.y-2)/5), 0.03f, 1.6f);
+		// Scale shrinks linearly with the ball's height. At y=2 it is 1.6, at y=7 it is 0 and is
+		// clamped to 0.03.
+		float shadowAlpha = Mathf.Clamp(1.6f * (1 - (transform.position.y-2)/5), 0.03f, 1.6f);
 		if(match.getMatchState() != Match.MatchState.IsPlaying)
 		{
 			shadowAlpha = 0.0f;

@@ -16,7 +16,7 @@ public class WaitOperation : PlayerState
     private DragDetector dragDetector;
     private bool ignoreInput;
     private float deadLine = -1;
-    private bool debug = true;
+    private bool debug = false;
 	public WaitOperation(PlayerStates m, ReceiveBall receiveBall, SpikeBall spikeBall) : base(m, 1.0f, 1.5f)
 	{
         this.receiveBall = receiveBall;
@@ -150,8 +150,8 @@ public class WaitOperation : PlayerState
             if (timeLeft < acceptTimeSpan)
             {
                 Vector2 resultType = latestLog.draggingPoint - latestLog.dragStartPoint;
-                // Dragging down chooses receive, and any other direction chooses spike.
-                if (resultType.y < 0)
+                // A mostly upward drag chooses spike, and any other direction chooses receive.
+                if (resultType.y <= Mathf.Abs(resultType.x))
                 {
                     getPlayerStates().switchState(PlayerStates.RecevieBall);
                 }

@@ -49,9 +49,9 @@ public class MenuJobTests : GameTest
 		Engine.Send(Obj(item + "/CollectButton"), "OnClick");
 		Type("wait 1");
 		Assert.Equal(100f, Coins());
-		Assert.Equal("Thick Skin II", Text("AchieveGrid/73/Name"));
-		Assert.Equal("20/200", Text("AchieveGrid/73/Number"));
-		Assert.False(Shown("AchieveGrid/73/CollectButton"));
+		Assert.Equal("Thick Skin II", Text("AchieveGrid/43/Name"));
+		Assert.Equal("20/200", Text("AchieveGrid/43/Number"));
+		Assert.False(Shown("AchieveGrid/43/CollectButton"));
 	}
 
 	[Fact]
@@ -105,7 +105,7 @@ public class MenuJobTests : GameTest
 
 		EnergyCT.currentEnergyNum = 10;
 		Engine.LoadScene(SceneSwitch.mainMenu);
-		Type("wait 0.1", "send VideoAds showVideoButtonClick");
+		Type("wait 0.1", "click VideoAds");
 		Assert.True(Shown("RewardShowUI"));
 		Assert.Equal(0f, PlayingData.getMyDiamond());
 

@@ -87,8 +87,8 @@ public class MenuRuleTests : GameTest
 
 		Assert.Equal(600f, PlayerPrefs.GetFloat("myCoin"));
 		Assert.Equal(10f, PlayingData.getMyDiamond());
-		Assert.False(Shown("AchieveGrid/65/CollectButton"));
-		Assert.Equal("65", Listed().Last());
+		Assert.False(Shown("AchieveGrid/205/CollectButton"));
+		Assert.Equal("205", Listed().Last());
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { 3, 4, 5 }.Select(row => PlayerPrefs.GetInt("achievementGetKey" + row)));
 	}
 
