@@ -3,16 +3,18 @@ using Xunit;
 
 /// <summary>
 /// The match as a user plays it through the host: to a win by the user's own hits, a receive in
-/// the bar's green that the partner spikes, and to a loss, the first-match lessons, pause, resume,
-/// restart and leave, with the branches under pausing and restarting.
+/// the bar's green that the partner spikes, a set for a partner far back, and to a loss, the
+/// first-match lessons, pause, resume, restart and leave, with the branches under pausing and
+/// restarting.
 /// </summary>
 public class MatchJobTests : GameTest
 {
 	[Fact]
 	public void UserServesDigsAndSpikesToTheWinAndItsReward()
 	{
-		StartMatch(0);
+		Match match = StartMatch(0);
 		const string bar = "GameUI/DragHint/HitTiming";
+		float cameraZ = float.MaxValue;
 
 		// In the first match the computer only sends the ball back, so each point is the user's: a
 		// touch tosses the serve, then each hit is swiped once its timing bar is half full, the serve
@@ -20,6 +22,7 @@ public class MatchJobTests : GameTest
 		bool up = true;
 		while (Time.time < 90 && !Shown("GameUI/VectoryPanel") && !Shown("GameUI/FailPanel/ButtonArea"))
 		{
+			cameraZ = Mathf.Min(cameraZ, match.camera3D.transform.position.z);
 			if (Shown(bar) && Get<UISlider>(bar).value >= 0.5f)
 			{
 				Type(up ? "swipe 0 150" : "swipe 0 -150");
@@ -42,6 +45,8 @@ public class MatchJobTests : GameTest
 		Assert.Equal("0", Text("GameUI/OppoScore"));
 		Assert.Equal("x100", Text("GameUI/VectoryPanel/RewardNumber"));
 		Assert.Equal(100f, PlayerPrefs.GetFloat("myCoin"));
+		// The camera follows the user's player, but never nearer the net than 3.5 plus its offset.
+		Assert.InRange(cameraZ, 10.5f, 13f);
 	}
 
 	[Fact]
@@ -79,6 +84,46 @@ public class MatchJobTests : GameTest
 		Assert.True(spiked);
 		Assert.False(setUp);
 		Assert.Equal(oppoScore, Text("GameUI/OppoScore"));
+	}
+
+	[Fact]
+	public void ASetForAPartnerFarBackStaysOnTheSettersSide()
+	{
+		Match match = StartMatch(1);
+		Type("wait 0.1");
+		Player r1 = match.redTeam.getPlayer(Player.PlayerRole.MainPlayer);
+		Player[] reds = { r1, match.redTeam.getFriendPlayer(r1) };
+
+		// The user serves at half the bar and digs the return down at half the bar, so that one
+		// player sets.
+		const string bar = "GameUI/DragHint/HitTiming";
+		Player setter = null;
+		while (Time.time < 60 && setter == null)
+		{
+			if (Shown(bar) && Get<UISlider>(bar).value >= 0.5f)
+			{
+				Type(reds[0].getPlayerState() == PlayerStates.ServeBall || reds[1].getPlayerState() == PlayerStates.ServeBall ? "swipe 0 150" : "swipe 0 -150");
+				while (Shown(bar))
+					Engine.Frame();
+			}
+			else if (Shown("GameUI/TouchToStart"))
+				Type("swipe 0 200");
+			else
+				Engine.Frame();
+			setter = System.Array.Find(reds, p => p.getPlayerState() == PlayerStates.SetUpBall);
+		}
+		// Its partner stays at the back line while the dig comes down to the setter.
+		Player partner = setter.getFriendPlayer();
+		partner.enabled = false;
+		partner.transform.position = new Vector3(partner.transform.position.x, 0, 7.5f);
+		Rigidbody ball = match.volleyBall.rigidbody;
+		for (bool fell = false; !fell || ball.velocity.y <= 0; Engine.Frame())
+			fell |= ball.velocity.y < 0;
+
+		float ballZ = float.MaxValue;
+		for (int i = 0; i < 120 && ball.position.y > 0.5f; i++, Engine.Frame())
+			ballZ = Mathf.Min(ballZ, ball.position.z);
+		Assert.InRange(ballZ, 0f, 8f);
 	}
 
 	[Fact]
