@@ -225,15 +225,15 @@ public class AbstractClickBall : PlayerState
 			// wind-up. It is clamped so it is never negative.
 			float maxDelayTime = ballArrivalTime - getAniPreTime() - neededRunTime - Time.deltaTime * 5;
 			maxDelayTime = Mathf.Clamp(maxDelayTime, 0, float.MaxValue);
-			const float runDelayTime1 = 0.3f;
+			const float minRunTime = 0.3f;
 			// A short run is slowed down to take 0.3 s, and that extra time is taken out of the
 			// slack that is left for delaying.
-			if(neededRunTime < runDelayTime1 && maxDelayTime > runDelayTime1 - neededRunTime)
+			if(neededRunTime < minRunTime && maxDelayTime > minRunTime - neededRunTime)
 			{
 				// Dividing by the move boost counters the boost that runTo applies, so the whole
 				// run takes 0.3 s.
-				runSpeed = (destPos - p.transform.position).magnitude / runDelayTime1 / getMoveBoost();
-				maxDelayTime -= runDelayTime1 - neededRunTime;
+				runSpeed = (destPos - p.transform.position).magnitude / minRunTime / getMoveBoost();
+				maxDelayTime -= minRunTime - neededRunTime;
 			}
 			
 			runDelayTime = getRunDelayTime(maxDelayTime);
@@ -286,10 +286,10 @@ public class AbstractClickBall : PlayerState
 	protected bool judgeOutOfBounds()
 	{
 		Team team = getPlayer().team;
-		int sendCnt = team.getClickCount();   //发球出界判断
+		int clickCount = team.getClickCount();   //发球出界判断
 		// Only the first touch of a team (count 0) on a ball heading out is treated as out; serves
 		// are excluded.
-		return sendCnt == 0 && !(this is ServeBall) && !getPlayer().ballWillFallInMyGround();
+		return clickCount == 0 && !(this is ServeBall) && !getPlayer().ballWillFallInMyGround();
 	}
 	
 	protected virtual bool needCheckOutOfBounds()
@@ -501,7 +501,6 @@ public class AbstractClickBall : PlayerState
 	
 	protected void setCheckTimeOutGoto(int checkTimeOutGoto)
 	{
-        Player player = getPlayer();
 		this.checkTimeOutGoto = checkTimeOutGoto;
 	}
 

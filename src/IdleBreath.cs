@@ -19,14 +19,14 @@ public class IdleBreath : PlayerState
 	private static Vector3 getPreparePosition(Player player)
 	{
 		int whichPartGround = player.getWhichPartGround();
-		bool flag = player.gameObject.name.EndsWith("1");
+		bool negativeX = player.gameObject.name.EndsWith("1");
 		// While teaching state 0 is 0 the spots are fixed; otherwise x varies by up to 1 and z by
 		// up to 3 around the base spot.
-		if (PlayingData.getTeachState(0) == 0)
+		if (PlayingData.getTeachState(0) == GameTeachState.NO_DO)
 		{
 			if (whichPartGround <= 0)
 			{
-				if (flag)
+				if (negativeX)
 				{
 					return new Vector3(-1.5f, 0f, -6f);
 				}
@@ -34,7 +34,7 @@ public class IdleBreath : PlayerState
 			}
 			else
 			{
-				if (flag)
+				if (negativeX)
 				{
 					return new Vector3(-2f, 0f, 6f);
 				}
@@ -45,7 +45,7 @@ public class IdleBreath : PlayerState
 		{
 			if (whichPartGround <= 0)
 			{
-				if (flag)
+				if (negativeX)
 				{
 					return new Vector3(-2f + MathU.randF(-1f, 1f) * 1f, 0f, -4f + MathU.randF(-1f, 1f) * 3f);
 				}
@@ -53,7 +53,7 @@ public class IdleBreath : PlayerState
 			}
 			else
 			{
-				if (flag)
+				if (negativeX)
 				{
 					return new Vector3(-2f + MathU.randF(-1f, 1f) * 1f, 0f, 4f + MathU.randF(-1f, 1f) * 3f);
 				}
@@ -86,24 +86,24 @@ public class IdleBreath : PlayerState
 			int whichPartGround = player.getWhichPartGround();
 			float rawRunSpeed = player.getRawRunSpeed();
 			float rawRotateSpeed = player.getRawRotateSpeed();
-			Vector3 preparePosition2 = IdleBreath.getPreparePosition(player);
+			Vector3 preparePosition = IdleBreath.getPreparePosition(player);
 			Quaternion faceTo = Team.getFaceTo(whichPartGround);
 			// Delay before running is 0.1 to 0.6 seconds, with half the time a further 0.1 to 0.3
 			// added, so teammates do not set off together.
-			float num = MathU.randF(0.1f, 0.6f);
+			float runDelay = MathU.randF(0.1f, 0.6f);
 			if (MathU.randBoolean())
 			{
-				num += MathU.randF(0.1f, 0.3f);
+				runDelay += MathU.randF(0.1f, 0.3f);
 			}
 			player.getMatch().referee.getNextServeTeam();
 			this.fixRunSpeedInNextRun(0.35f);
 			// Homing is asked of the referee a tenth of a second later, after this state's run has
 			// been set up.
-			Match.addDelayTask(delegate(object Object)
+			Match.addDelayTask(delegate(object arg)
 			{
                 player.getMatch().referee.playerHoming(player);
 			}, 0.1f);
-			this.runTo(player, rawRunSpeed, rawRotateSpeed, preparePosition2, faceTo, new RunTo.RunEndCallBack(this.runToEnd), true, null, num);
+			this.runTo(player, rawRunSpeed, rawRotateSpeed, preparePosition, faceTo, new RunTo.RunEndCallBack(this.runToEnd), true, null, runDelay);
 		}
 		this.playAcciAnimation(null, null, 0.5f, 40f, false);
 	}
@@ -118,7 +118,7 @@ public class IdleBreath : PlayerState
 	{
 		base.handleBallFall(e);
 		Player player = this.getPlayer();
-		Match.addDelayTask(delegate(object Object)
+		Match.addDelayTask(delegate(object arg)
 		{
 			player.getMatch().referee.playerHoming(player);
 		}, 0.1f);
@@ -132,20 +132,20 @@ public class IdleBreath : PlayerState
 		{
 			Player player = this.getPlayer();
 			Player friendPlayer = player.getFriendPlayer();
-			bool flag = playerClickBall.clickType == PlayerClickBall.SERVE;
-			bool flag2 = playerClickBall.phase == PlayerClickBall.CONTACT;
-			bool flag3 = playerClickBall.clicker.team != player.team;
-			if (flag && flag2 && flag3)
+			bool isServe = playerClickBall.clickType == PlayerClickBall.SERVE;
+			bool isContact = playerClickBall.phase == PlayerClickBall.CONTACT;
+			bool byOpponent = playerClickBall.clicker.team != player.team;
+			if (isServe && isContact && byOpponent)
 			{
 				// On the opponents' serve contact, the teammate nearer the forecast ball position
 				// becomes main player and the other assists.
-				Vector3 vector = player.forCastBallPos(1f);
-				Vector3 position = player.transform.position;
-				Vector3 position2 = friendPlayer.transform.position;
-				float magnitude = (vector - position).magnitude;
-				float magnitude2 = (vector - position2).magnitude;
+				Vector3 ballPos = player.forCastBallPos(1f);
+				Vector3 myPos = player.transform.position;
+				Vector3 friendPos = friendPlayer.transform.position;
+				float myDistance = (ballPos - myPos).magnitude;
+				float friendDistance = (ballPos - friendPos).magnitude;
 				// On a tie in distance this player becomes the assist.
-				if (magnitude < magnitude2)
+				if (myDistance < friendDistance)
 				{
 					player.setPlayerRole(Player.PlayerRole.MainPlayer);
 					friendPlayer.setPlayerRole(Player.PlayerRole.AssistPlayer);
@@ -165,12 +165,12 @@ public class IdleBreath : PlayerState
 	{
 		PlayerClickBall playerClickBall = e as PlayerClickBall;
 		Player player = this.getPlayer();
-		bool flag = playerClickBall.intentForPartner();
-		bool flag2 = playerClickBall.phase == PlayerClickBall.CONTACT;
-		bool flag3 = playerClickBall.clicker.team != player.team;
+		bool forPartner = playerClickBall.intentForPartner();
+		bool isContact = playerClickBall.phase == PlayerClickBall.CONTACT;
+		bool byOpponent = playerClickBall.clicker.team != player.team;
 		// The main player only switches to receiving for an opponent's contact that is not meant
 		// for the partner.
-		if (flag3 && flag2 && !flag)
+		if (byOpponent && isContact && !forPartner)
 		{
 			this.playerStateM.switchState(PlayerStates.RecevieBall);
 		}

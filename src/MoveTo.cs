@@ -63,9 +63,9 @@ public class MoveTo
     public float init(Player player, float speed, UnityEngine.Vector3 dest, MoveCallBack callBack, bool playRunAni, Interpolation.InterFun fun, float delayTime)
     {
         //判断起始和终点是否在正确的区域
-        float state = player.getWhichPartGround();
+        float whichPartGround = player.getWhichPartGround();
 
-        if (dest.z * state < 0)
+        if (dest.z * whichPartGround < 0)
         {
             int playerState = player.getPlayerState();
             string playerStateStr = PlayerStates.getStateStr(playerState);
@@ -221,9 +221,9 @@ public class MoveTo
         if (moveCallBack != null)
         {
             float timeUsed = UnityEngine.Time.time - runTimeStamp;
-            MoveCallBack moveCallBack2 = moveCallBack;
+            MoveCallBack callBack = moveCallBack;
             moveCallBack = null;
-            moveCallBack2(dest, timeUsed, runTimeStamp - startTimeStamp);
+            callBack(dest, timeUsed, runTimeStamp - startTimeStamp);
         }
     }
 

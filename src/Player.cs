@@ -211,10 +211,10 @@ public class Player:MatchBehavior {
 	
 	// 仅当dig时返回一个时间，其他返回-1.
 	public float getMinDigDisFromBall() {
-		PlayerState dig = playerStates.getPlayerState(PlayerStates.DigBall);
-		DigBall dig2 = dig as DigBall;
-		if(dig2 != null) {
-			return dig2.getMinDigDisFromBall();
+		PlayerState digState = playerStates.getPlayerState(PlayerStates.DigBall);
+		DigBall digBall = digState as DigBall;
+		if(digBall != null) {
+			return digBall.getMinDigDisFromBall();
 		}
 		return -1;
 	}
@@ -331,8 +331,8 @@ public class Player:MatchBehavior {
 	/// </summary>
 	protected void Start() {
 		// The cast relies on the enum order: 0 is MainPlayer, 1 is AssistPlayer.
-		int init = name.EndsWith("1") ? 0:1;
-		PlayerRole role = (PlayerRole)init;
+		int roleIndex = name.EndsWith("1") ? 0:1;
+		PlayerRole role = (PlayerRole)roleIndex;
 
 		setPlayerRoleInner(role);
 		
@@ -392,8 +392,8 @@ public class Player:MatchBehavior {
 		}
 
 		
-		AnimationState s = model.animation[Player.ani_run];
-		s.speed = 1f;
+		AnimationState runState = model.animation[Player.ani_run];
+		runState.speed = 1f;
 	}
 	
 	
@@ -469,8 +469,8 @@ public class Player:MatchBehavior {
 	
 	private void addRightHandTracker() {
 		GameObject model = this.findChild(getModelName());
-		GameObject middleFinger_L = MatchBehavior.findChild(model, "MiddleFinger1_R");
-		rightHandTracker = middleFinger_L.AddComponent<PositionTracker>();
+		GameObject middleFinger_R = MatchBehavior.findChild(model, "MiddleFinger1_R");
+		rightHandTracker = middleFinger_R.AddComponent<PositionTracker>();
 	}
 	
 	/// <summary>
@@ -602,8 +602,7 @@ public class Player:MatchBehavior {
 	}
 	
 	public bool isDebugPlayer() {
-		string playerName = name;
-		return playerName.EndsWith("B1");
+		return name.EndsWith("B1");
 	}
 
 	/// <summary>

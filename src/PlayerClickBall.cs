@@ -65,8 +65,8 @@ public class PlayerClickBall : MatchEvent, Pools.Poolable  {
 	}
 	
 	private bool isBonus = false;
-	public void setIsBonus(bool Bonus) {
-		isBonus = Bonus;
+	public void setIsBonus(bool bonus) {
+		isBonus = bonus;
 	}
 	
 	public bool getIsBonus() {
@@ -144,7 +144,6 @@ public class PlayerClickBall : MatchEvent, Pools.Poolable  {
 		string playerName = clicker.name;
 		string thisClick = "PlayerClickBall[" + toTypeStr(clickType) + ", "
 			+ toPhaseStr(phase) + "]";
-		string result = thisClick + " player:" + playerName + " time:" + Time.time;
-		return result;
+		return thisClick + " player:" + playerName + " time:" + Time.time;
 	}
 }

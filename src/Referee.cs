@@ -22,8 +22,8 @@ public class Referee : MatchBehavior {
 	// Use this for initialization
 	void Start ()
 	{
-		Transform model = transform.FindChild(modelName);
-		this.model = (model != null) ? model.gameObject : null;
+		Transform modelTrans = transform.FindChild(modelName);
+		this.model = (modelTrans != null) ? modelTrans.gameObject : null;
 		
 		//读取数据
 		string[] playerData = PlayingData.playerPropertyData[PlayingData.levelNumber].Split(GlobalDefine.Data_Little_Symbol);
@@ -83,11 +83,11 @@ public class Referee : MatchBehavior {
 		}
 		int firedToGround = hitTeam.getWhichPartGround();
 		
-		int msg = 0;
+		int verdict = 0;
 		// Touching the net is always a fault by the sending team.
 		if(ballHitMsg.hitType == BallHitBarrier.HIT_NET)
 		{
-			msg = -1;
+			verdict = -1;
 		}
 		
 		if(ballHitMsg.hitType == BallHitBarrier.HIT_FLOOR)
@@ -115,25 +115,25 @@ public class Referee : MatchBehavior {
 			if(hitX >= x0 && hitX <= x1
 			&& hitZ >= z0 && hitZ <= z1)
 			{
-				msg = 1;
+				verdict = 1;
 			}
 			else
 			{
-				msg = -1;
+				verdict = -1;
 			}
 		}
 
-		// msg 1 scores for the sender and -1 for the opponent. At 0, for other hit types, no point
+		// verdict 1 scores for the sender and -1 for the opponent. At 0, for other hit types, no point
 		// is given, but the whistle still sounds.
 		Team goalScoreTeam = hitTeam;
-		if(msg < 0)
+		if(verdict < 0)
 		{
 			goalScoreTeam = match.getOppositeTeam(goalScoreTeam);
 			
-			msg = -msg;
+			verdict = -verdict;
 		}
 
-		if(msg > 0)
+		if(verdict > 0)
 		{
 			match.addScore(
 				goalScoreTeam
@@ -324,20 +324,20 @@ public class Referee : MatchBehavior {
 		int redScore = match.redTeam.getScore();
 		// The round needs winScore, then a lead of 2, or a lead of 1 once either side has 15. With
 		// 11: 11-9 ends, 11-10 goes on, 15-14 ends.
-		int greaterOne = Mathf.Abs(blueScore - redScore);
+		int scoreDiff = Mathf.Abs(blueScore - redScore);
 		
 		if(blueScore < winScore && redScore < winScore)
 		{
 			return false;
 		}
 
-		if(greaterOne > 1)
+		if(scoreDiff > 1)
 		{
 			return true;
 		}
 		
 		// With winScore 1, the first point decides the round.
-		if(winScore == 1 && greaterOne >= 1)
+		if(winScore == 1 && scoreDiff >= 1)
 		{
 			return true;
 		}
@@ -478,15 +478,15 @@ public class Referee : MatchBehavior {
 			// Frame time is capped at 0.025 s, so one step moves at most 0.05. A full -1 to 1
 			// sweep takes at least one second.
 			float deltaTime = Mathf.Clamp(Time.deltaTime, 0, 0.025f); 
-			float offsetX = 2f * deltaTime;
+			float step = dirSpeed * deltaTime;
 			float oldDir = curDir - desireDir;
 			if(curDir < desireDir)
 			{
-				curDir += offsetX;
+				curDir += step;
 			}
 			else
 			{
-				curDir -= offsetX;
+				curDir -= step;
 			}
 			curDir = Mathf.Clamp(curDir, -1, 1);
 			

@@ -83,10 +83,10 @@ public class ServeBall : AbstractClickBall{
     public ServeBall(PlayerStates m) : base(m, 1.0f, 1.0f) {
         serveData = getServeData(m.getPlayer().getGender());
         float aniDuration = serveData.aniDuration;
-        float delta = serveData.timeToClick;
+        float timeToClick = serveData.timeToClick;
         Vector3 clickPos = serveData.clickPos;
         int clickType = PlayerClickBall.SERVE;
-        init(ANI_SERVEBALL, aniDuration, delta, clickPos, clickType);
+        init(ANI_SERVEBALL, aniDuration, timeToClick, clickPos, clickType);
 
 
     }
@@ -115,8 +115,8 @@ public class ServeBall : AbstractClickBall{
         Player p = getPlayer();
         // Drop any earlier swipe so it cannot start the serve.
         if (p.isRedTeam()) {    // becase the game's animation is irregular 游戏动画不规律
-            GameUI us = p.getMatch().stage.gameUI;
-            us.getDragDetector().deleteDrag();
+            GameUI gui = p.getMatch().stage.gameUI;
+            gui.getDragDetector().deleteDrag();
         }
     }
 
@@ -156,8 +156,8 @@ public class ServeBall : AbstractClickBall{
     /// </summary>
     bool shouldAttachHand() {
         if (shouldAttach){
-            float dis = Time.time-getCheckClickStartTS();
-            if (dis >= serveData.timeToFree) {
+            float elapsed = Time.time-getCheckClickStartTS();
+            if (elapsed >= serveData.timeToFree) {
                 shouldAttach = false;
                 ballFreedByHand();
             }
@@ -169,7 +169,7 @@ public class ServeBall : AbstractClickBall{
         Vector3 vel = getFreeBallVel();
         Match m = getPlayer().getMatch();
         m.volleyBall.freeByHand(vel);
-        if(PlayingData.getTeachState(0) == 0){
+        if(PlayingData.getTeachState(0) == GameTeachState.NO_DO){
             m.stage.gameUI.tipToServe.showIfNeed();
         }
     }
@@ -228,9 +228,9 @@ public class ServeBall : AbstractClickBall{
         // With no swipe direction, aim at a random x that stays one unit inside the court limits,
         // measured from the player's own x.
         if (userOp == null || !userOp.hasDragDir()) {
-            float minus = p.transform.position.x;
-            float leftNeedAppendTo = Consts.PLAYER_MIN_X - minus + 1;
-            float rightNeedAppendTo = Consts.PLAYER_MAX_X - minus - 1;
+            float playerX = p.transform.position.x;
+            float leftNeedAppendTo = Consts.PLAYER_MIN_X - playerX + 1;
+            float rightNeedAppendTo = Consts.PLAYER_MAX_X - playerX - 1;
             dirX += MathU.randF(leftNeedAppendTo, rightNeedAppendTo);
 
             if (Audio.instance) {
@@ -256,7 +256,7 @@ public class ServeBall : AbstractClickBall{
         } else {
             Vector3 retActVel = VolleyBall.getFlyVel(dirY, dirX,dirZ);
             // Tutorial serve: mark the step done and aim at the blue team's player1.
-            if(PlayingData.getTeachState(0) == 0){
+            if(PlayingData.getTeachState(0) == GameTeachState.NO_DO){
                 PlayingData.saveTeachState(0);
                 float fromCurrentX = p.transform.position.x;
                 dirX = p.getMatch().blueTeam.player1.transform.position.x - fromCurrentX;
@@ -293,7 +293,7 @@ public class ServeBall : AbstractClickBall{
 
                 if (resultDragHint(userOp.dragStartTime) == 1) {
                     p.setOperateLevel(1);
-                } else if (resultDragHint(userOp.dragStartTime) == 2) {
+                } else if (resultDragHint(userOp.dragStartTime) == GameTeachState.AGREE) {
                     p.setOperateLevel(2);
                 }
 
@@ -329,7 +329,7 @@ public class ServeBall : AbstractClickBall{
     /// </summary>
     protected override void waitEndStateSwitch(int toState) {
         base.waitEndStateSwitch(PlayerStates.invalidState);
-        Match.addDelayTask(delegate(System.Object Object) {
+        Match.addDelayTask(delegate(System.Object o) {
             getPlayerStates().switchState( PlayerStates.WaitReturn);
         },0.1f);
     }

@@ -68,7 +68,7 @@ public class SetUpBall : AbstractClickBall, PlayerStates.CandidateClickState{
         Player f = p.getFriendPlayer();
         Vector3 fp = f.transform.position;
         Vector3 pp = p.transform.position;
-        Vector3 g=default(Vector3);
+        Vector3 offset=default(Vector3);
 
         // Arc height 2.6 to 3.1, plus 1.9 when the team's first click was not a dig.
         float y = 2.6f + MathU.randF(0,0.5f);
@@ -91,10 +91,10 @@ public class SetUpBall : AbstractClickBall, PlayerStates.CandidateClickState{
         }
 
         // getFlyVel takes offsets from this player, not world positions.
-        g.x =x-pp.x;
-        g.z = z-pp.z;
+        offset.x =x-pp.x;
+        offset.z = z-pp.z;
 
-        return VolleyBall.getFlyVel(y, g.x, g.z);
+        return VolleyBall.getFlyVel(y, offset.x, offset.z);
     }
 
     protected override void waitEndBegin(float waitEndDuration) {
@@ -110,17 +110,17 @@ public class SetUpBall : AbstractClickBall, PlayerStates.CandidateClickState{
     void putTeamPrepareDecision() {
         TeamPrepare.TeamPrepareDecision decision = new TeamPrepare.TeamPrepareDecision();
         Player p = getPlayer();
-        Player fp = p.getFriendPlayer();
+        Player friend = p.getFriendPlayer();
 
         decision.atWhichRA = p.team.getRACount();
         decision.putterName = p.name;
         decision.stateWhenPut = PlayerStates.SetUpBall;
         if (p.forCastBallPos(1.5f).x > 0) {
-            decision.leftPlayerName = fp.name;
+            decision.leftPlayerName = friend.name;
             decision.rightPlayerName = p.name;
         } else {
             decision.leftPlayerName = p.name;
-            decision.rightPlayerName = fp.name;
+            decision.rightPlayerName = friend.name;
         }
         p.team.addCacheValue(TeamPrepare.DECISION_KEY, decision);        
     }

@@ -22,7 +22,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 
 	private Vector3 standSpikeVel;
 
-	public static readonly float shMax_bz = 10.588f;
+	public static readonly float SPIKE_AIM_Z = 10.588f;
 
 	public SpikeBall(PlayerStates m)
 		: base(m)
@@ -30,14 +30,14 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		// Gender picks the male or female click data, which hold different hit heights and frame
 		// counts.
 		spikeData = getClickData(maleData, femaleData, m.getPlayer().getGender());
-		float num = 18f;
+		float spikeSpeed = 18f;
 		// A positive side value raises the stand spike speed from 18 to 20; zero or negative keeps
 		// 18.
 		if (base.getPlayer().getWhichPartGround() > 0)
 		{
-			num = 20f;
+			spikeSpeed = 20f;
 		}
-		init(num);
+		init(spikeSpeed);
 		setPlaySandEffectWhenAniEnd(true);
 	}
 
@@ -70,7 +70,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 	}
 
 	/// <summary>
-	/// Aims from the hit point at the ground point shMax_bz beyond the net on the opponent side.
+	/// Aims from the hit point at the ground point SPIKE_AIM_Z beyond the net on the opponent side.
 	/// For a male on side 1: direction (0, -3.4513, -10.588), scaled to length 18.
 	/// </summary>
 	private void init(float spikeSpeed)
@@ -78,13 +78,10 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		standSpikeVel = new Vector3();
 		// The minus sign sends the ball toward the other side; a side value of 0 gives a
 		// straight-down spike.
-		spikeTowardsZ = shMax_bz * (float)(-base.getPlayer().getWhichPartGround());
-		standSpikeVel.Set(0f, 0f - spikeData.clickPos.y, spikeTowardsZ);
+		spikeTowardsZ = SPIKE_AIM_Z * -base.getPlayer().getWhichPartGround();
+		standSpikeVel.Set(0f, -spikeData.clickPos.y, spikeTowardsZ);
 		standSpikeVel = standSpikeVel.normalized * spikeSpeed;
-		float aniDura = spikeData.aniDura;
-		float clickPreTime = spikeData.clickPreTime;
-		int clickType = PlayerClickBall.SPIKE;
-		init(ANI_SPIKE, aniDura, clickPreTime, spikeData.clickPos, clickType, 0.85f);
+		init(ANI_SPIKE, spikeData.aniDura, spikeData.clickPreTime, spikeData.clickPos, PlayerClickBall.SPIKE, 0.85f);
 	}
 
 	protected override bool allowRunDelay()
@@ -111,7 +108,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 	/// </summary>
 	private void genSpikePlan(Vector3 clickPos)
 	{
-		Vector3 value = standSpikeVel;
+		Vector3 planVel = standSpikeVel;
 		if (MathU.fEqual((clickPos - spikeBallPos).sqrMagnitude, 0f))
 		{
 			return;
@@ -120,73 +117,73 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		// Only non-controlled or autoplay players may replace the spike with a soft shot.
 		if (!player.isControlledRole() || AUTOPLAY)
 		{
-			Vector3 vector = new Vector3();
-			float num = Mathf.Abs(player.gameObject.transform.position.z);
+			Vector3 softVel = new Vector3();
+			float netDis = Mathf.Abs(player.gameObject.transform.position.z);
 			// Within 3 units of the net the soft shot lobs to about three times the ball's
 			// distance from the net on the far side, plus 0.4 to 1 more, keeping the sign.
-			if (num <= 3f)
+			if (netDis <= 3f)
 			{
 				float z = player.getMatch().volleyBall.gameObject.transform.position.z;
-				float num2 = (0f - z) * 3f;
-				num2 += Mathf.Sign(num2) * MathU.randF(0.4f, 1f);
-				vector = VolleyBall.getFlyVelOverNet(z, 1f, 0f, num2);
+				float targetZ = -z * 3f;
+				targetZ += Mathf.Sign(targetZ) * MathU.randF(0.4f, 1f);
+				softVel = VolleyBall.getFlyVelOverNet(z, 1f, 0f, targetZ);
 			}
 			else
 			{
 				// Further back, the x target leans toward the court centre side opposite the
 				// player's x.
-				float x = MathU.randF(-0.5f, 2f) * (0f - Mathf.Sign(player.gameObject.transform.position.x));
-				vector = VolleyBall.getFlyVel(3f, x, 10f + MathU.randF(-1f, 1f));
-				vector.z *= -player.getWhichPartGround();
+				float x = MathU.randF(-0.5f, 2f) * -Mathf.Sign(player.gameObject.transform.position.x);
+				softVel = VolleyBall.getFlyVel(3f, x, 10f + MathU.randF(-1f, 1f));
+				softVel.z *= -player.getWhichPartGround();
 			}
-			float value2 = Random.Range(0f, 1f);
+			float roll = Random.Range(0f, 1f);
 			// getHangingBallProperty is compared with a 0..1 roll, so it acts as the chance of a
 			// soft shot.
-			if (value2 <= player.getHangingBallProperty())
+			if (roll <= player.getHangingBallProperty())
 			{
 				// Soft shots keep only the direction, at speed 5.
-				value = vector.normalized * 5f;
+				planVel = softVel.normalized * 5f;
 			}
 		}
 		spikeBallPos = clickPos;
-		spikeBallVel = value;
+		spikeBallVel = planVel;
 		// The sim runs the new velocity to y = 0 to get the flight time used for the sideways aim
 		// below.
 		PosVelSim posVelSim = getPlayer().getPosVelSim();
 		posVelSim.reset(clickPos, spikeBallVel, 0f);
 		posVelSim.setY(0f);
 		float time = posVelSim.getTime();
-		float num3 = MathU.randF(0f, 1f);
-		float num4 = (float)(-Consts.GROUND_WIDTH) / 2f;
-		float num5 = (float)Consts.GROUND_WIDTH / 2f;
+		float blend = MathU.randF(0f, 1f);
+		float leftX = -Consts.GROUND_WIDTH / 2f;
+		float rightX = Consts.GROUND_WIDTH / 2f;
 		// A random blend between -GROUND_WIDTH/2 and +GROUND_WIDTH/2, widened by the inaccuracy
 		// radius; accuracy 100 gives no spread.
-		float num6 = num4 * num3 + num5 * (1f - num3);
-		float num7 = (1f - player.getAccurateProperty(0) / 100f) * player.getAccurateRadius();
-		num6 += MathU.randF(0f - num7, num7);
+		float targetX = leftX * blend + rightX * (1f - blend);
+		float spread = (1f - player.getAccurateProperty(0) / 100f) * player.getAccurateRadius();
+		targetX += MathU.randF(-spread, spread);
 		// The sideways aim applies only once teach state 2 equals 1.
-		if (PlayingData.getTeachState(2) == 1)
+		if (PlayingData.getTeachState(2) == GameTeachState.YES_DO)
 		{
-			spikeBallVel.x = (num6 - clickPos.x) / time;
+			spikeBallVel.x = (targetX - clickPos.x) / time;
 		}
 	}
 
 	protected override float runTo()
 	{
 		fixRunSpeedInNextRun(0.25f);
-		float num = base.runTo();
+		float planTime = base.runTo();
 		Player player = getPlayer();
 		VolleyBall volleyBall = player.getMatch().volleyBall;
 		float spikeHeight = spikeData.clickPos.y;
-		float num2 = player.estimateTimeLeft(volleyBall, spikeHeight);
+		float forecastTime = player.estimateTimeLeft(volleyBall, spikeHeight);
 		float aniPreTime = getAniPreTime();
 		// Only logs when the ball will reach hit height before the run plus wind-up ends; the plan
 		// is not changed.
-		if (num2 <= num + aniPreTime)
+		if (forecastTime <= planTime + aniPreTime)
 		{
-			Debug.Log((object)("forcastTime:" + num2 + " planTime:" + num + " preAniTime:" + aniPreTime));
+			Debug.Log("forcastTime:" + forecastTime + " planTime:" + planTime + " preAniTime:" + aniPreTime);
 		}
-		return num;
+		return planTime;
 	}
 
 	protected override void runToEnd()
@@ -201,18 +198,18 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 	protected override Quaternion getPersonRotationAtClick(Vector3 clickPos)
 	{
 		genSpikePlan(clickPos);
-		Vector3 vector = default(Vector3);
+		Vector3 faceDir = default(Vector3);
 		// Controlled players always face the stand spike direction, even when a soft shot was
 		// planned.
-		vector = (getPlayer().isControlledRole() ? standSpikeVel : spikeBallVel);
-		vector.y = 0f;
-		return Quaternion.LookRotation(vector);
+		faceDir = (getPlayer().isControlledRole() ? standSpikeVel : spikeBallVel);
+		faceDir.y = 0f;
+		return Quaternion.LookRotation(faceDir);
 	}
 
 	protected override bool checkClickBegin(PlayerClickBall e)
 	{
 		base.checkClickBegin(e);
-		if (getPlayer().isControlledRole() && isAutoSetDragHint() && PlayingData.getTeachState(2) == 0)
+		if (getPlayer().isControlledRole() && isAutoSetDragHint() && PlayingData.getTeachState(2) == GameTeachState.NO_DO)
 		{
 			getPlayer().team.getMatch().stage.gameUI.tipToChoose.show(2);
 		}
@@ -222,22 +219,22 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 	}
 
 	/// <summary>
-	/// Adds random sideways speed so the landing x misses by up to the inaccuracy radius. num2 is
-	/// the time to fall from the ball height to the ground under ACCEL, so dividing the x offset by
-	/// it turns distance into speed.
+	/// Adds random sideways speed so the landing x misses by up to the inaccuracy radius. fallTime
+	/// is the time to fall from the ball height to the ground under ACCEL, so dividing the x offset
+	/// by it turns distance into speed.
 	/// </summary>
 	private Vector3 accurateChange(Vector3 finalVel, int floatLevel)
 	{
 		Player player = getPlayer();
 		float accel = Consts.ACCEL;
-		float x = finalVel.x;
-		float y = finalVel.y;
-		float y2 = player.getMatch().volleyBall.gameObject.transform.position.y;
-		float num = Mathf.Sqrt(2f * Mathf.Abs(accel) * y2 + Mathf.Pow(y, 2f));
-		float num2 = (num + y) / Mathf.Abs(accel);
-		float num3 = (1f - player.getAccurateProperty(floatLevel) / 100f) * player.getAccurateRadius();
-		x += MathU.randF(0f - num3, num3) / num2;
-		return new Vector3(x, finalVel.y, finalVel.z);
+		float velX = finalVel.x;
+		float velY = finalVel.y;
+		float ballHeight = player.getMatch().volleyBall.gameObject.transform.position.y;
+		float landingSpeedY = Mathf.Sqrt(2f * Mathf.Abs(accel) * ballHeight + Mathf.Pow(velY, 2f));
+		float fallTime = (landingSpeedY + velY) / Mathf.Abs(accel);
+		float spread = (1f - player.getAccurateProperty(floatLevel) / 100f) * player.getAccurateRadius();
+		velX += MathU.randF(-spread, spread) / fallTime;
+		return new Vector3(velX, finalVel.y, finalVel.z);
 	}
 
 	/// <summary>
@@ -251,13 +248,13 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		Player player = getPlayer();
 		if (!player.isControlledRole() || AUTOPLAY)
 		{
-			if ((bool)Audio.instance)
+			if (Audio.instance)
 			{
 				Audio.instance.playSound(Audio.STATE_AUDIO_NAME.SPIKE_OTHER);
-				float value = MathU.randF(0f, 1f);
+				float roll = MathU.randF(0f, 1f);
 				if (player.getGender() == Player.MALE)
 				{
-					if (value > 0.5f)
+					if (roll > 0.5f)
 					{
 						Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_SPIKE);
 					}
@@ -266,7 +263,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 						Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_DIG);
 					}
 				}
-				else if (value > 0.5f)
+				else if (roll > 0.5f)
 				{
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.FEMALE_SPIKE);
 				}
@@ -277,39 +274,39 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 			}
 			return spikeBallVel;
 		}
-		if (PlayingData.getTeachState(2) == 0)
+		if (PlayingData.getTeachState(2) == GameTeachState.NO_DO)
 		{
 			PlayingData.saveTeachState(2);
 			// An upward drag means a soft shot; other drags spike along standSpikeVel.
 			if (userOp.getDragDir().y > 0f)
 			{
-				Vector3 vector = default(Vector3);
-				float num = Mathf.Abs(player.gameObject.transform.position.z);
-				if (num <= 3f)
+				Vector3 softVel = default(Vector3);
+				float netDis = Mathf.Abs(player.gameObject.transform.position.z);
+				if (netDis <= 3f)
 				{
 					float z = player.getMatch().volleyBall.gameObject.transform.position.z;
-					float num2 = (0f - z) * 3f;
-					num2 += Mathf.Sign(num2) * MathU.randF(0.4f, 1f);
-					vector = VolleyBall.getFlyVelOverNet(z, 0.1f, 0f, num2);
+					float targetZ = -z * 3f;
+					targetZ += Mathf.Sign(targetZ) * MathU.randF(0.4f, 1f);
+					softVel = VolleyBall.getFlyVelOverNet(z, 0.1f, 0f, targetZ);
 				}
 				else
 				{
-					float x = MathU.randF(-0.5f, 2f) * (0f - Mathf.Sign(player.gameObject.transform.position.x));
-					vector = VolleyBall.getFlyVel(3f, x, 10f + MathU.randF(-1f, 1f));
-					vector.z *= -player.getWhichPartGround();
+					float x = MathU.randF(-0.5f, 2f) * -Mathf.Sign(player.gameObject.transform.position.x);
+					softVel = VolleyBall.getFlyVel(3f, x, 10f + MathU.randF(-1f, 1f));
+					softVel.z *= -player.getWhichPartGround();
 				}
 				int operateLevel = 2;
-				vector = vector.normalized * 5f;
-				Vector3 result = MathU.fixVelAlongDrag(vector, new Vector2(0f, 1f), 40f, player.getDragScale());
-				if ((bool)Audio.instance)
+				softVel = softVel.normalized * 5f;
+				Vector3 softHitVel = MathU.fixVelAlongDrag(softVel, new Vector2(0f, 1f), 40f, player.getDragScale());
+				if (Audio.instance)
 				{
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.SPIKE_OTHER);
 				}
-				return accurateChange(result, operateLevel);
+				return accurateChange(softHitVel, operateLevel);
 			}
-			int operateLevel2 = 2;
-			Vector3 result2 = MathU.fixVelAlongDrag(standSpikeVel, new Vector2(0f, 1f), 40f, player.getDragScale());
-			if ((bool)Audio.instance)
+			int spikeOperateLevel = 2;
+			Vector3 firstSpikeVel = MathU.fixVelAlongDrag(standSpikeVel, new Vector2(0f, 1f), 40f, player.getDragScale());
+			if (Audio.instance)
 			{
 				if (player.isRedTeam())
 				{
@@ -326,10 +323,10 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 				{
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.SPIKE_OTHER);
 				}
-				float value2 = MathU.randF(0f, 1f);
+				float roll = MathU.randF(0f, 1f);
 				if (player.getGender() == Player.MALE)
 				{
-					if (value2 > 0.5f)
+					if (roll > 0.5f)
 					{
 						Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_SPIKE);
 					}
@@ -338,7 +335,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 						Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_DIG);
 					}
 				}
-				else if (value2 > 0.5f)
+				else if (roll > 0.5f)
 				{
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.FEMALE_SPIKE);
 				}
@@ -347,7 +344,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.FEMALE_DIG);
 				}
 			}
-			return accurateChange(result2, operateLevel2);
+			return accurateChange(firstSpikeVel, spikeOperateLevel);
 		}
 		// No drag, or a drag result of 0, leaves the ball velocity unchanged.
 		if (userOp == null || !userOp.hasDragDir())
@@ -360,22 +357,22 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		}
 		if (userOp.getDragDir().y > 0f)
 		{
-			Vector3 vector2 = default(Vector3);
-			float num3 = Mathf.Abs(player.gameObject.transform.position.z);
-			if (num3 <= 3f)
+			Vector3 softVel = default(Vector3);
+			float netDis = Mathf.Abs(player.gameObject.transform.position.z);
+			if (netDis <= 3f)
 			{
-				float z2 = player.getMatch().volleyBall.gameObject.transform.position.z;
-				float num4 = (0f - z2) * 3f;
-				num4 += Mathf.Sign(num4) * MathU.randF(0.4f, 1f);
+				float z = player.getMatch().volleyBall.gameObject.transform.position.z;
+				float targetZ = -z * 3f;
+				targetZ += Mathf.Sign(targetZ) * MathU.randF(0.4f, 1f);
 				// Controlled soft shots use 0.1 where AI uses 1 as the second argument to
 				// getFlyVelOverNet.
-				vector2 = VolleyBall.getFlyVelOverNet(z2, 0.1f, 0f, num4);
+				softVel = VolleyBall.getFlyVelOverNet(z, 0.1f, 0f, targetZ);
 			}
 			else
 			{
-				float x2 = MathU.randF(-0.5f, 2f) * (0f - Mathf.Sign(player.gameObject.transform.position.x));
-				vector2 = VolleyBall.getFlyVel(3f, x2, 10f + MathU.randF(-1f, 1f));
-				vector2.z *= -player.getWhichPartGround();
+				float x = MathU.randF(-0.5f, 2f) * -Mathf.Sign(player.gameObject.transform.position.x);
+				softVel = VolleyBall.getFlyVel(3f, x, 10f + MathU.randF(-1f, 1f));
+				softVel.z *= -player.getWhichPartGround();
 			}
 			// Drag result 1 or 2 sets both the player's operate level and the accuracy level used
 			// below.
@@ -385,39 +382,39 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 				player.setOperateLevel(1);
 				floatLevel = 1;
 			}
-			else if (resultDragHint(userOp.dragStartTime) == 2)
+			else if (resultDragHint(userOp.dragStartTime) == GameTeachState.AGREE)
 			{
 				player.setOperateLevel(2);
 				floatLevel = 2;
 			}
-			vector2 = vector2.normalized * 5f;
-			Vector3 result3 = MathU.fixVelAlongDrag(vector2, userOp.getDragDir(), 40f, player.getDragScale());
-			if ((bool)Audio.instance)
+			softVel = softVel.normalized * 5f;
+			Vector3 softHitVel = MathU.fixVelAlongDrag(softVel, userOp.getDragDir(), 40f, player.getDragScale());
+			if (Audio.instance)
 			{
 				Audio.instance.playSound(Audio.STATE_AUDIO_NAME.SPIKE_OTHER);
 			}
 			PlayingData.setAchievementCount(3);
-			return accurateChange(result3, floatLevel);
+			return accurateChange(softHitVel, floatLevel);
 		}
-		int floatLevel2 = 0;
+		int spikeFloatLevel = 0;
 		if (resultDragHint(userOp.dragStartTime) == 1)
 		{
 			player.setOperateLevel(1);
-			floatLevel2 = 1;
+			spikeFloatLevel = 1;
 		}
-		else if (resultDragHint(userOp.dragStartTime) == 2)
+		else if (resultDragHint(userOp.dragStartTime) == GameTeachState.AGREE)
 		{
 			player.setOperateLevel(2);
-			floatLevel2 = 2;
-			Vector3 position = player.getMatch().volleyBall.transform.position;
+			spikeFloatLevel = 2;
+			Vector3 ballPos = player.getMatch().volleyBall.transform.position;
 			// Hit sand effect only on level-2 spikes, and only when PhoneLevel is 0 or higher.
 			if (GlobalDefine.PhoneLevel >= 0)
 			{
-				SandEffect.playHitEffect(position);
+				SandEffect.playHitEffect(ballPos);
 			}
 		}
-		Vector3 result4 = MathU.fixVelAlongDrag(standSpikeVel, userOp.getDragDir(), 40f, player.getDragScale());
-		if ((bool)Audio.instance)
+		Vector3 spikeVel = MathU.fixVelAlongDrag(standSpikeVel, userOp.getDragDir(), 40f, player.getDragScale());
+		if (Audio.instance)
 		{
 			if (player.isRedTeam())
 			{
@@ -434,10 +431,10 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 			{
 				Audio.instance.playSound(Audio.STATE_AUDIO_NAME.SPIKE_OTHER);
 			}
-			float value3 = MathU.randF(0f, 1f);
+			float roll = MathU.randF(0f, 1f);
 			if (player.getGender() == Player.MALE)
 			{
-				if (value3 > 0.5f)
+				if (roll > 0.5f)
 				{
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_SPIKE);
 				}
@@ -446,7 +443,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 					Audio.instance.playSound(Audio.STATE_AUDIO_NAME.MALE_DIG);
 				}
 			}
-			else if (value3 > 0.5f)
+			else if (roll > 0.5f)
 			{
 				Audio.instance.playSound(Audio.STATE_AUDIO_NAME.FEMALE_SPIKE);
 			}
@@ -456,7 +453,7 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 			}
 		}
 		PlayingData.setAchievementCount(2);
-		return accurateChange(result4, floatLevel2);
+		return accurateChange(spikeVel, spikeFloatLevel);
 	}
 
 	protected override void waitEndBegin(float waitEndDuration)
@@ -483,8 +480,8 @@ public class SpikeBall : AbstractClickBall, PlayerStates.CandidateClickState
 		// This also runs genSpikePlan for pos, changing the stored plan.
 		Quaternion personRotationAtClick = getPersonRotationAtClick(pos);
 		Vector3 standPosition = getStandPosition(pos, personRotationAtClick, spikeData.clickPos);
-		float num2 = maxTimeOfRunRotate(standPosition, getPersonRotationAtClick(pos));
-		if (time < num2 + getAniPreTime())
+		float runRotateTime = maxTimeOfRunRotate(standPosition, getPersonRotationAtClick(pos));
+		if (time < runRotateTime + getAniPreTime())
 		{
 			return 0;
 		}

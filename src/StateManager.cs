@@ -82,7 +82,7 @@ public abstract class StateManager
 		}
 		else
 		{
-			Debug.LogError((object)("attemp to enter invalid state, stateIndex:" + stateIndex));
+			Debug.LogError("attemp to enter invalid state, stateIndex:" + stateIndex);
 		}
 	}
 
@@ -98,9 +98,9 @@ public abstract class StateManager
 	{
 		if (stateSwitchTask >= 0)
 		{
-			int num = stateSwitchTask;
+			int queuedIndex = stateSwitchTask;
 			stateSwitchTask = -1;
-			switchState(num);
+			switchState(queuedIndex);
 		}
 	}
 

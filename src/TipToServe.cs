@@ -10,7 +10,7 @@ public class TipToServe : MonoBehaviour {
 	}
 
 	void Update () {
-		if (PlayingData.getTeachState(0) != 0) {
+		if (PlayingData.getTeachState(0) != GameTeachState.NO_DO) {
 			gameObject.SetActive(false);
 		}
 	}

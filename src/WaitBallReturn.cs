@@ -26,12 +26,12 @@ public class WaitBallReturn : PlayerState
         Vector3 friendPos = friendPlayer.transform.position;
         targetPos.x = MathU.randF(0.2f, 1.5f) * -Mathf.Sign(friendPos.x);
 
-        Quaternion Return = me.transform.rotation;
+        Quaternion endRotation = me.transform.rotation;
         
         float runSpeed = me.getRawRunSpeed();
 		float rotateSpeed = me.getRawRotateSpeed();
 		fixRunSpeedInNextRun(0.3f);
-		runTo(me, runSpeed, rotateSpeed, targetPos, Return, new RunTo.RunEndCallBack(runToCallBack), true, null);
+		runTo(me, runSpeed, rotateSpeed, targetPos, endRotation, new RunTo.RunEndCallBack(runToCallBack), true, null);
     }
 
 	public override void enterState ()
@@ -65,16 +65,16 @@ public class WaitBallReturn : PlayerState
 		{
 			// Only the opponent's clicks are reacted to here. A partner's click, or one meant for
 			// a partner, is ignored.
-			bool teamMemberClick = ((PlayerClickBall)clickEv).clicker.team == me.team;
-			bool shouldBeTheClicker = clickEv.intentForPartner();
-			if (!teamMemberClick && !shouldBeTheClicker)
+			bool teamMemberClick = clickEv.clicker.team == me.team;
+			bool forPartner = clickEv.intentForPartner();
+			if (!teamMemberClick && !forPartner)
 			{
 				if (clickEv.phase == PlayerClickBall.BEGIN && clickEv.clickType == PlayerClickBall.SPIKE)
 				{
 					Vector3 runToTarget = new Vector3();
 					Vector3 clickPos = clickEv.clickPos;
 
-					Quaternion Return = me.getTeamFaceTo();
+					Quaternion faceTo = me.getTeamFaceTo();
 					if(me.isControlledRole())
 					{
 						Vector3 clickVel = clickEv.clickVel;
@@ -119,13 +119,12 @@ public class WaitBallReturn : PlayerState
 						{
 							float min = -Consts.GROUND_WIDTH/2f + lessDis;
 							float max = Consts.GROUND_WIDTH/2f - lessDis;
-							float x = runToTarget.x;
-							runToTarget.x = Mathf.Clamp(x, min, max);
+							runToTarget.x = Mathf.Clamp(runToTarget.x, min, max);
 						}
 					}
 
 					fixRunSpeedInNextRun(0.2f);
-					runTo(me, runToTarget, Return, new RunTo.RunEndCallBack(spikeRunEnd));
+					runTo(me, runToTarget, faceTo, new RunTo.RunEndCallBack(spikeRunEnd));
 				}
 
 				// The spike velocity is recorded on the controlled player's contact and reused for
@@ -166,17 +165,17 @@ public class WaitBallReturn : PlayerState
 		// If the dig point is beyond the dig reach, the player stops 0.1 m inside it. Between the
 		// ground reach and the dig reach it stays where it is. When too close, it steps back to
 		// the midpoint of the two reaches, along its own half's z.
-		float lessThan = player.getMinDigDisFromBall() - 0.1f;
+		float stopDis = player.getMinDigDisFromBall() - 0.1f;
 		float groundDig = DigBall.getClickRelGroundDis(player.getGender());
 		
 		Vector3 move2digPos = digPos - playerPos;
-		float dis2North = move2digPos.magnitude;
-		if(dis2North > lessThan)
+		float disToDigPos = move2digPos.magnitude;
+		if(disToDigPos > stopDis)
 		{
-            move2digPos -= move2digPos.normalized * (lessThan);
+            move2digPos -= move2digPos.normalized * (stopDis);
             targetPos = playerPos + move2digPos;
 		}
-		else if(dis2North > groundDig)
+		else if(disToDigPos > groundDig)
 		{
 			// don't move any where.
 			targetPos = playerPos;
@@ -184,7 +183,7 @@ public class WaitBallReturn : PlayerState
 		else
 		{
 			targetPos = digPos;
-			float appendDis = (groundDig + lessThan) / 2;
+			float appendDis = (groundDig + stopDis) / 2;
 			appendDis *= player.getWhichPartGround();
 
 			targetPos.z += appendDis;	

@@ -28,20 +28,20 @@ public class WaitOperation : PlayerState
     public override void enterState()
     {
         base.enterState();
-        Player actCompPlayer = getPlayer();
+        Player player = getPlayer();
         // Only the controlled player may wait for input. Any other player falls back to idle
         // breathing.
-        if (actCompPlayer.isControlledRole() == false)
+        if (player.isControlledRole() == false)
         {
-            Debug.LogError(actCompPlayer.name + " is not controled player, can not enter waitOp state!");
+            Debug.LogError(player.name + " is not controled player, can not enter waitOp state!");
             getPlayerStates().switchState(PlayerStates.IdleBreathInt);
         }
         else
         {
-            Quaternion teamDir = actCompPlayer.getTeamFaceTo();
+            Quaternion teamDir = player.getTeamFaceTo();
             Vector3 backPos = spikeBall.forcastStandPos(teamDir);
             fixRunSpeedInNextRun(0.25f);
-            runTo(actCompPlayer, backPos, teamDir, new RunTo.RunEndCallBack(runToEnd));
+            runTo(player, backPos, teamDir, new RunTo.RunEndCallBack(runToEnd));
             deadLine = -1f;
             ignoreInput = false;
         }
@@ -149,9 +149,9 @@ public class WaitOperation : PlayerState
             // about 0.1 s before its end.
             if (timeLeft < acceptTimeSpan)
             {
-                Vector2 resultType = latestLog.draggingPoint - latestLog.dragStartPoint;
+                Vector2 dragVector = latestLog.draggingPoint - latestLog.dragStartPoint;
                 // A mostly upward drag chooses spike, and any other direction chooses receive.
-                if (resultType.y <= Mathf.Abs(resultType.x))
+                if (dragVector.y <= Mathf.Abs(dragVector.x))
                 {
                     getPlayerStates().switchState(PlayerStates.RecevieBall);
                 }
@@ -168,7 +168,7 @@ public class WaitOperation : PlayerState
 					animationLength -= 0.1f;
 					ani.CrossFade(JUMP_UP);
 					ignoreInput = true;
-					Match.addDelayTask((Object) => {
+					Match.addDelayTask((arg) => {
 						if(isStateEntered())
 						{
                             ignoreInput = false;
@@ -183,27 +183,25 @@ public class WaitOperation : PlayerState
 
     private float getLatestReceiveTimestamp()
     {
-        float xLength = receiveBall.getClickRelPos().y;
-        float xTimeStampAfterClick;
-        getPlayer().forCastBallPos(xLength, out xTimeStampAfterClick);
+        float clickHeight = receiveBall.getClickRelPos().y;
+        float timeToClick;
+        getPlayer().forCastBallPos(clickHeight, out timeToClick);
         float aniPreTime = receiveBall.getAniPreTime();
 
-        float clickRelPos = 0.3f;
+        float margin = 0.3f;
         // The latest start time is the ball's arrival at the click height, minus the animation
         // wind-up and a 0.3 s margin.
-        float last = Time.time + (xTimeStampAfterClick - aniPreTime - clickRelPos);
-        return last;
+        return Time.time + (timeToClick - aniPreTime - margin);
     }
 		 
 	private float getLatestSpikeTimestamp(){
-		float yLength = spikeBall.getClickRelPos().y;
+		float clickHeight = spikeBall.getClickRelPos().y;
 		
-		float yTimeStampAfterClick;
-		getPlayer().forCastBallPos(yLength, out yTimeStampAfterClick);
+		float timeToClick;
+		getPlayer().forCastBallPos(clickHeight, out timeToClick);
 		float aniPreTime = spikeBall.getAniPreTime();
 		
-		float clickRelPos = 0.3f;
-		float last = Time.time + (yTimeStampAfterClick - aniPreTime - clickRelPos);
-		return last;
+		float margin = 0.3f;
+		return Time.time + (timeToClick - aniPreTime - margin);
 	}
 }

@@ -15,9 +15,9 @@ public class WaitPassBall : PlayerState
         Player me = getPlayer();
 
         Player friendPlayer = me.getFriendPlayer();
-        int firendGender = friendPlayer.getGender();
+        int friendGender = friendPlayer.getGender();
         float yClickPos;
-        if (firendGender == Player.MALE)
+        if (friendGender == Player.MALE)
         {
             yClickPos = SetUpBall.maleData.clickPos.y;
         }
@@ -30,7 +30,7 @@ public class WaitPassBall : PlayerState
 
         // The player stands 1 to 2 m deep on its own half, with its sign taken from
         // getWhichPartGround.
-        float xPosDir = me.getWhichPartGround() * MathU.randF(1f, 2f);
+        float zPos = me.getWhichPartGround() * MathU.randF(1f, 2f);
         float deltaX = me.transform.position.x - friendPos.x;
         
         // The player stays 0.5 to 1.2 m beside the partner on its current side and is kept 0.5 m
@@ -38,7 +38,6 @@ public class WaitPassBall : PlayerState
         float xPos = friendPos.x + MathU.randF(0.5f, 1.2f) * Mathf.Sign(deltaX);
         xPos = Mathf.Clamp(xPos, Consts.PLAYER_MIN_X + 0.5f, Consts.PLAYER_MAX_X - 0.5f);
 
-        float zPos = xPosDir;
         targetPos.Set(xPos, 0f, zPos);
 
         Quaternion passDirection = Quaternion.LookRotation(friendPos - targetPos);
