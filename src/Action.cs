@@ -76,10 +76,9 @@ public class ActionHolder
         actions.Remove(action);
         action.actionRemoved(completed);
         //add remove
-        System.Type poolableType = typeof(Pools.Poolable);
         // The check is on the holder, not the removed action, so the action itself is never
         // recycled here.
-        if (poolableType.IsInstanceOfType(this))
+        if (typeof(Pools.Poolable).IsInstanceOfType(this))
         {
             Pools.Poolable myself = this as Pools.Poolable;
             Pools.recycle(myself);

@@ -15,8 +15,8 @@ public class GlobalDefine
 			return;
 		}
 		// A 1600 pixel wide screen gives an x scale of 2.
-		GlobalDefine.screenScale.x = (float)Screen.width / 800f;
-		GlobalDefine.screenScale.y = (float)Screen.height / 480f;
+		GlobalDefine.screenScale.x = Screen.width / 800f;
+		GlobalDefine.screenScale.y = Screen.height / 480f;
 	}
 	public static void property()
 	{

@@ -89,26 +89,26 @@ public class Interpolation
 		{
 			this.xStartRun1 = startEnd.x;
 			this.xRun1Run2 = xRun1Run2;
-			float num = Mathf.Atan2(startEnd.y, startEnd.x);
-			float num2 = Mathf.Atan2(1f - startEnd.y, 1f - startEnd.x);
-			float num3 = Mathf.Tan((num + num2) / 2f);
+			float angleFromOrigin = Mathf.Atan2(startEnd.y, startEnd.x);
+			float angleToEnd = Mathf.Atan2(1f - startEnd.y, 1f - startEnd.x);
+			float startEndTan = Mathf.Tan((angleFromOrigin + angleToEnd) / 2f);
 			this.start = new Interpolation.Power2();
-			this.start.init(new Vector2(0f, 0f), startEnd, num3);
-			Vector2 zero = Vector2.zero;
-			zero.x = xRun1Run2;
+			this.start.init(new Vector2(0f, 0f), startEnd, startEndTan);
+			Vector2 joinPoint = Vector2.zero;
+			joinPoint.x = xRun1Run2;
 			// The join point lies on the straight line from startEnd to (1,1), at x equal to
 			// xRun1Run2.
-			zero.y = (1f - startEnd.y) / (1f - startEnd.x) * (xRun1Run2 - startEnd.x) + startEnd.y;
+			joinPoint.y = (1f - startEnd.y) / (1f - startEnd.x) * (xRun1Run2 - startEnd.x) + startEnd.y;
 			this.run1 = new Interpolation.Power2();
-			this.run1.init(zero, startEnd, num3);
-			float num4 = 0f;
-			float num5 = 0f;
-			float num6 = 0f;
-			Interpolation.getPower2ABC(zero, startEnd, num3, out num4, out num5, out num6);
+			this.run1.init(joinPoint, startEnd, startEndTan);
+			float run1A = 0f;
+			float run1B = 0f;
+			float run1C = 0f;
+			Interpolation.getPower2ABC(joinPoint, startEnd, startEndTan, out run1A, out run1B, out run1C);
 			// Slope of the run1 parabola at the join, so run2 continues it smoothly to (1,1).
-			float point2Tan = 2f * num4 * zero.x + num5;
+			float point2Tan = 2f * run1A * joinPoint.x + run1B;
 			this.run2 = new Interpolation.Power2();
-			this.run2.init(new Vector2(1f, 1f), zero, point2Tan);
+			this.run2.init(new Vector2(1f, 1f), joinPoint, point2Tan);
 		}
 
 		public float interFun(float progress)
@@ -137,8 +137,8 @@ public class Interpolation
 	public static Interpolation.InterFun getPhasePower2(float run1Time, float run2Time, float joinTan)
 	{
 		// Join as a share of total time; run times of 1 and 3 give 0.25.
-		float xRun1Run = run1Time / (run1Time + run2Time);
-		return Interpolation.getPhasePower2(xRun1Run, joinTan);
+		float xRun1Run2 = run1Time / (run1Time + run2Time);
+		return Interpolation.getPhasePower2(xRun1Run2, joinTan);
 	}
 
 	public static Interpolation.InterFun getPhasePower2(float xRun1Run2, float joinTan)
@@ -159,14 +159,14 @@ public class Interpolation
 
 	public static Interpolation.InterFun getPhasePower2(float idleTime, float run1Time, float run2Time, float idleMovePercent)
 	{
-		Vector2 vector = default(Vector2);
+		Vector2 startEnd = default(Vector2);
 		// With idle 1, run1 1 and run2 2 the idle phase ends at x 0.25 and the runs join at x 0.5.
-		float num = idleTime + run1Time + run2Time;
-		vector.x = idleTime / num;
-		vector.y = idleMovePercent;
-		float xRun1Run = (idleTime + run1Time) / num;
+		float totalTime = idleTime + run1Time + run2Time;
+		startEnd.x = idleTime / totalTime;
+		startEnd.y = idleMovePercent;
+		float xRun1Run2 = (idleTime + run1Time) / totalTime;
 		Interpolation.TriPhasePower2 triPhasePower = new Interpolation.TriPhasePower2();
-		triPhasePower.init(vector, xRun1Run);
+		triPhasePower.init(startEnd, xRun1Run2);
 		return new Interpolation.InterFun(triPhasePower.interFun);
 	}
 
@@ -176,10 +176,10 @@ public class Interpolation
 		float y = p1.y;
 		float x2 = p2.x;
 		float y2 = p2.y;
-		float num = y - y2;
-		float num2 = x - x2;
+		float dy = y - y2;
+		float dx = x - x2;
 		// p1 and p2 must differ in x, or this divides by zero.
-		a = num / (num2 * num2) - point2Tan / num2;
+		a = dy / (dx * dx) - point2Tan / dx;
 		b = point2Tan - 2f * a * x2;
 		c = y - a * x * x - b * x;
 	}

@@ -23,7 +23,7 @@ public class PauseButton : MonoBehaviour
         if (collider != null)
         {
             collider.enabled = false;
-            Match.addDelayTask((object o)=>{ collider.enabled = true; }, (float) duration, useRealTime);
+            Match.addDelayTask((object o)=>{ collider.enabled = true; }, duration, useRealTime);
         }
     }
 }

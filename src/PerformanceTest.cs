@@ -21,8 +21,7 @@ public class PerformanceTest
         DateTime time0 =  DateTime.Now;
         for ( long i = 0;i < 10000000;i ++)
         {
-            float v = i;
-            fun(v);
+            fun(i);
         }
         DateTime time1 = DateTime.Now;
         return time1 - time0;

@@ -29,15 +29,15 @@ public class PosVelSim
 	
 	public void pushTime(float duration)
 	{
-		float x0 = vel.y;
-		float x1 = x0 + Consts.ACCEL * duration;
+		float startVelY = vel.y;
+		float endVelY = startVelY + Consts.ACCEL * duration;
 		// Mean of the start and end vertical speed times the duration is exact under constant
-		// acceleration. E.g. vel.y 4, ACCEL -10, duration 0.2 gives x1 2 and del 0.6.
-		float del = ( x1+x0 )/2f * duration;
+		// acceleration. E.g. vel.y 4, ACCEL -10, duration 0.2 gives endVelY 2 and deltaY 0.6.
+		float deltaY = ( endVelY+startVelY )/2f * duration;
 		pos.x = pos.x + vel.x * duration;
-		pos.y = pos.y + del;
+		pos.y = pos.y + deltaY;
 		pos.z = pos.z + vel.z * duration;
-		vel.y = x1;
+		vel.y = endVelY;
 		time += duration;
 	}
 	
@@ -81,12 +81,11 @@ public class PosVelSim
 		)
 	{
 		float curVel = vel.y;
-		float x0 = pos.y;
-		float acc = Consts.ACCEL;
+		float startY = pos.y;
 		
-		float disY = y - x0;
+		float disY = y - startY;
 		
-		float a = acc;
+		float a = Consts.ACCEL;
 		float b = 2f*curVel;
 		float c = -2f*disY;
 		

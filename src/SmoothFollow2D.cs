@@ -15,8 +15,8 @@ public class SmoothFollow2D:MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		var _NewPosX=Mathf.SmoothDamp(thisTransform.position.x,target.position.x,ref velocity.x,smoothTime);
-		var _NewPosY=Mathf.SmoothDamp(thisTransform.position.y,target.position.y,ref velocity.y,smoothTime);
-		thisTransform.position=new Vector3(_NewPosX,_NewPosY,thisTransform.position.z);
+		var newPosX=Mathf.SmoothDamp(thisTransform.position.x,target.position.x,ref velocity.x,smoothTime);
+		var newPosY=Mathf.SmoothDamp(thisTransform.position.y,target.position.y,ref velocity.y,smoothTime);
+		thisTransform.position=new Vector3(newPosX,newPosY,thisTransform.position.z);
 	}
 }

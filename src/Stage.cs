@@ -13,7 +13,7 @@ public class Stage : MonoBehaviour
 	private void Start()
 	{
 		// Background sound starts only when PhoneLevel is above 0.
-		if ((bool)Audio.instance && GlobalDefine.PhoneLevel > 0)
+		if (Audio.instance && GlobalDefine.PhoneLevel > 0)
 		{
 			Audio.instance.playSound(Audio.STATE_AUDIO_NAME.PLAY_GAME_BACK);
 			Audio.instance.playSound(Audio.STATE_AUDIO_NAME.BACKGROUND);
@@ -33,7 +33,7 @@ public class Stage : MonoBehaviour
 
 	public void restartGameTweenBegin()
 	{
-		Debug.Log((object)("restartTimeBegin:" + Time.time + " rTime:" + Time.realtimeSinceStartup));
+		Debug.Log("restartTimeBegin:" + Time.time + " rTime:" + Time.realtimeSinceStartup);
 		match.restartMatchTweenBegin();
 		gameUI.updateScore(0, 0);
 		gameUI.updateRound(0, 0);

@@ -118,14 +118,14 @@ public class VolleyBall : MatchBehavior
 		
 		// Scale shrinks linearly with the ball's height. At y=2 it is 1.6, at y=7 it is 0 and is
 		// clamped to 0.03.
-		float shadowAlpha = Mathf.Clamp(1.6f * (1 - (transform.position.y-2)/5), 0.03f, 1.6f);
+		float shadowScale = Mathf.Clamp(1.6f * (1 - (transform.position.y-2)/5), 0.03f, 1.6f);
 		if(match.getMatchState() != Match.MatchState.IsPlaying)
 		{
-			shadowAlpha = 0.0f;
+			shadowScale = 0.0f;
 		}
 
 
-        scal = Vector3.one * shadowAlpha;
+        scal = Vector3.one * shadowScale;
         shadow.transform.localScale = scal;
 	}
 
@@ -303,11 +303,11 @@ public class VolleyBall : MatchBehavior
 		float highOverClick = yHigh * (xVertice - clickZ) * (xVertice - clickZ - deltaZ);
 		// This is the rise time to the apex. The flight is assumed symmetric, so the total time is
 		// twice this value.
-		float selfDeriction = Mathf.Sqrt(Mathf.Abs(2 * highOverClick / Consts.ACCEL));
-		float flyyVel = -selfDeriction * Consts.ACCEL;
+		float riseTime = Mathf.Sqrt(Mathf.Abs(2 * highOverClick / Consts.ACCEL));
+		float flyyVel = -riseTime * Consts.ACCEL;
 
-		float flyzVel = deltaZ / (2 * selfDeriction);
-		float flyxVel = deltaX / (2 * selfDeriction);
+		float flyzVel = deltaZ / (2 * riseTime);
+		float flyxVel = deltaX / (2 * riseTime);
 		return new Vector3(flyxVel, flyyVel, flyzVel);
 	}
 	
