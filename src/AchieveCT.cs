@@ -36,7 +36,7 @@ public class AchieveCT : MonoBehaviour
     /// <summary>
     /// 每个分支成就个数
     /// </summary>
-    private const int achievementNumber = 3;
+    public const int achievementNumber = 3;
 
     void Awake()
     {
@@ -105,11 +105,11 @@ public class AchieveCT : MonoBehaviour
         myGrid.GetComponent<UIGrid>().Reposition();
     }
 
-    public void saveAchieveGet(int num)
+    public void saveAchieveGet(int index)
     {
         // Only the saved flag is written; the static isAchieveGet array is refreshed only on the
         // next Awake.
-        PlayerPrefs.SetInt(isAchieveKey + num.ToString(), 1);
+        PlayerPrefs.SetInt(isAchieveKey + index.ToString(), 1);
     }
     
 	void Update () 

@@ -26,7 +26,7 @@ public class AchieveShow : MonoBehaviour
     /// <summary>
     /// 所有成就与屏幕宽度的比例
     /// </summary>
-    private float myScreenWidth = 0.98f;
+    private float widthRatio = 0.98f;
 	// Use this for initialization
 	void Start () 
     {
@@ -59,18 +59,18 @@ public class AchieveShow : MonoBehaviour
             DiamondFlyAction.Instance.addAction(button.transform.position, 50);
         }
         //刷新面板
-        if (registNumber % 3 < 2)
+        if (registNumber % AchieveCT.achievementNumber < 2)
         {
             registNumber++;
             string[] rwString = PlayingData.achievementData[registNumber].Split(GlobalDefine.Data_Little_Symbol);
-            if (int.Parse(rwString[(int)AchieveCT.achieveState.number]) > PlayingData.getAchievementCount(registNumber / 3))
+            if (int.Parse(rwString[(int)AchieveCT.achieveState.number]) > PlayingData.getAchievementCount(registNumber / AchieveCT.achievementNumber))
             {
                 resetMessage(rwString[(int)AchieveCT.achieveState.name],
                             rwString[(int)AchieveCT.achieveState.description],
                             rwString[(int)AchieveCT.achieveState.number],
                             rwString[(int)AchieveCT.achieveState.rewardType],
                             rwString[(int)AchieveCT.achieveState.rewardNum],
-                            (registNumber + 3 * 10).ToString(), registNumber);
+                            (registNumber + AchieveCT.achievementNumber * 10).ToString(), registNumber);
             }
             else
             {
@@ -99,7 +99,7 @@ public class AchieveShow : MonoBehaviour
         if (currentSprite != null)
         {
             // Stretched each frame to 98 percent of the clip width, following panel resizes.
-            currentSprite.width = (int)(myParentPanel.baseClipRegion.z * myScreenWidth);
+            currentSprite.width = (int)(myParentPanel.baseClipRegion.z * widthRatio);
         }
 	}
     
@@ -115,7 +115,7 @@ public class AchieveShow : MonoBehaviour
     {
         childName.text = nameString;
         childDescription.text = description;
-        achieveNumber.text =  PlayingData.getAchievementCount(registNum / 3).ToString() + "/" + number;
+        achieveNumber.text =  PlayingData.getAchievementCount(registNum / AchieveCT.achievementNumber).ToString() + "/" + number;
         rewardNumber.text = rewardNum;
         gameObject.name = gameObjName;
         if (rewardTypeString == "1")
@@ -128,7 +128,7 @@ public class AchieveShow : MonoBehaviour
         }
         // The button stays hidden until the count reaches the goal and the reward is still
         // unclaimed.
-        if (PlayingData.getAchievementCount(registNum / 3) < int.Parse(number) || AchieveCT.isAchieveGet[registNum] == 1)
+        if (PlayingData.getAchievementCount(registNum / AchieveCT.achievementNumber) < int.Parse(number) || AchieveCT.isAchieveGet[registNum] == 1)
         {
             collectButton.SetActiveRecursively(false);
         }

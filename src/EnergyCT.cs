@@ -20,8 +20,8 @@ public class EnergyCT : MonoBehaviour {
 	public static float currentEnergyNum=-1;
 	private static string energyNumKey="energyNumber";
 	
-	public static void AddEneray (float data){
-		currentEnergyNum+=data;
+	public static void AddEneray (float amount){
+		currentEnergyNum+=amount;
 		if(currentEnergyNum>maxEnergy){
 			currentEnergyNum=maxEnergy;
 		}else{
@@ -39,8 +39,8 @@ public class EnergyCT : MonoBehaviour {
 		if(currentEnergyNum<maxEnergy){
 			// Offline seconds become points at 300 s each, e.g. 900 s gives 3 points, capped at
 			// maxEnergy. The field is zeroed so the same time is not counted twice.
-			float temp = Platform.offLineTimeEnergy/oneEnergyTime;
-			currentEnergyNum=(currentEnergyNum+temp)<=maxEnergy? currentEnergyNum+temp:maxEnergy;
+			float offlineEnergy = Platform.offLineTimeEnergy/oneEnergyTime;
+			currentEnergyNum=(currentEnergyNum+offlineEnergy)<=maxEnergy? currentEnergyNum+offlineEnergy:maxEnergy;
 			Platform.offLineTimeEnergy=0;			
 		}
 		
@@ -70,24 +70,24 @@ public class EnergyCT : MonoBehaviour {
 		// They are zeroed even when energy is already full.
 		if(Platform.offLineTimeEnergy!=0){
 			if(currentEnergyNum<maxEnergy){
-				float temp=Platform.offLineTimeEnergy/oneEnergyTime;
-				currentEnergyNum=(currentEnergyNum+temp)<=maxEnergy? currentEnergyNum+temp:maxEnergy;
+				float offlineEnergy=Platform.offLineTimeEnergy/oneEnergyTime;
+				currentEnergyNum=(currentEnergyNum+offlineEnergy)<=maxEnergy? currentEnergyNum+offlineEnergy:maxEnergy;
 			}
 			Platform.offLineTimeEnergy=0;
 		}
 		
 		//在线自动补给体力
 		if(currentEnergyNum<maxEnergy){
-			float tempE=maxEnergy-currentEnergyNum;
+			float missingEnergy=maxEnergy-currentEnergyNum;
 			// Seconds until the next whole point. For example, at 12.4 of 15: 2.6*300 = 780, and
 			// 780 % 300 = 180, shown as 03:00.
-			float tempeT=(tempE*oneEnergyTime-Time.deltaTime)%oneEnergyTime;
+			float nextPointTime=(missingEnergy*oneEnergyTime-Time.deltaTime)%oneEnergyTime;
 			// Online refill runs on frame time at one point per 300 s, so it stops while Update
 			// doesn't run.
 			currentEnergyNum=Mathf.Min(currentEnergyNum+Time.deltaTime/oneEnergyTime,maxEnergy);
 			
 			if(energySlider!=null){
-				displayTime(tempeT);
+				displayTime(nextPointTime);
 			}
 			
 		}else{
@@ -133,11 +133,11 @@ public class EnergyCT : MonoBehaviour {
 	}
 	
 	//使用体力 为真使用成功，假为不成功
-	public static bool useEnergy(float data){
+	public static bool useEnergy(float amount){
 		// Fails for zero or negative amounts and for amounts larger than what is held. Only the
 		// in-memory value changes here.
-		if((currentEnergyNum-data)>=0 && data>0){
-			currentEnergyNum-=data;
+		if((currentEnergyNum-amount)>=0 && amount>0){
+			currentEnergyNum-=amount;
 			
 			return true;
 		}else{
@@ -146,11 +146,11 @@ public class EnergyCT : MonoBehaviour {
 	}
 	
 	//增加单个体力 为真增加成功，假为不成功
-	public static bool addOneEnergy(float data){
+	public static bool addOneEnergy(float amount){
 		// Accepted while the result stays below maxEnergy+1, then clamped. For example, 14.5+1
 		// gives 15.
-		if((currentEnergyNum+data)<(maxEnergy+1) && data>0){
-			currentEnergyNum+=data;
+		if((currentEnergyNum+amount)<(maxEnergy+1) && amount>0){
+			currentEnergyNum+=amount;
 			if(currentEnergyNum>maxEnergy){
 				currentEnergyNum=maxEnergy;
 			}
@@ -185,8 +185,8 @@ public class EnergyCT : MonoBehaviour {
 		
 		Platform.cancleNotification_ID(4);
 		// Delay in milliseconds until full. For example, 12.4 points gives 2.6*300*1000 = 780000.
-		long time = (long)((maxEnergy-currentEnergyNum)*oneEnergyTime*1000);
-		Platform.setNotification(0,time);
+		long delayToFull = (long)((maxEnergy-currentEnergyNum)*oneEnergyTime*1000);
+		Platform.setNotification(0,delayToFull);
 	}
 	
 	//实时显示写成独立方法
@@ -199,24 +199,24 @@ public class EnergyCT : MonoBehaviour {
 			energyTimeLabel.text=string.Empty;
 		}else{
 			// 185.7 s gives 3 min and 5 s, shown as 03:05.
-			int ftemp_min=(int)(showTime/60);
-			int ftemp_sec=(int)(showTime%60);
-			string showtemp;
+			int minutes=(int)(showTime/60);
+			int seconds=(int)(showTime%60);
+			string timeText;
 			//为显示整齐，强制数字显示出两位
-			if(ftemp_min<10){
-				if(ftemp_sec<10){
-					showtemp="0"+ftemp_min+":0"+ftemp_sec;	
+			if(minutes<10){
+				if(seconds<10){
+					timeText="0"+minutes+":0"+seconds;	
 				}else{
-					showtemp="0"+ftemp_min+":"+ftemp_sec;	
+					timeText="0"+minutes+":"+seconds;	
 				}
 			}else{
-				if(ftemp_sec<10){
-					showtemp=ftemp_min+":0"+ftemp_sec;	
+				if(seconds<10){
+					timeText=minutes+":0"+seconds;	
 				}else{
-					showtemp=ftemp_min+":"+ftemp_sec;	
+					timeText=minutes+":"+seconds;	
 				}
 			}
-			energyTimeLabel.text=showtemp;
+			energyTimeLabel.text=timeText;
 		}
 	}
 	

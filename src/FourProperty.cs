@@ -19,15 +19,15 @@ public class FourProperty : MonoBehaviour
 	private void Start()
 	{
 	}
-	private void setValue(GameObject gameObject, int value, int fullValue)
+	private void setValue(GameObject group, int value, int fullValue)
 	{
-		UISlider component = gameObject.GetComponentInChildren<UISlider>();
+		UISlider slider = group.GetComponentInChildren<UISlider>();
 		// Only a child slider named "ProgressBar" is filled; the first UISlider found in the group
 		// must carry that name or nothing is set.
-		if (component != null && "ProgressBar".Equals(component.gameObject.name))
+		if (slider != null && "ProgressBar".Equals(slider.gameObject.name))
 		{
 			// Fills the bar as value over fullValue; a value of 100 against 200 gives half a bar.
-			component.value = ((float)value / (float)fullValue);
+			slider.value = ((float)value / fullValue);
 		}
 	}
 	public void setAllValue(int countryNumber)

@@ -84,8 +84,8 @@ public class GameUI : MonoBehaviour {
 
         // Field 1 of this level's record is the energy a retry costs; float.Parse throws if it is
         // not a number.
-        string[] sz=PlayingData.playerPropertyData[PlayingData.levelNumber].Split(GlobalDefine.Data_Little_Symbol);
-        energyNumber = float.Parse(sz[1]);
+        string[] playerData=PlayingData.playerPropertyData[PlayingData.levelNumber].Split(GlobalDefine.Data_Little_Symbol);
+        energyNumber = float.Parse(playerData[1]);
 
         retryEnergyCost.text = energyNumber.ToString();
 

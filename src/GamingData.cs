@@ -14,24 +14,24 @@ public class GamingData : MonoBehaviour
 	private void Update()
 	{
 	}
-	public static List<string> FileCSV(string _str)
+	public static List<string> FileCSV(string path)
 	{
-		List<string> list = new List<string>();
+		List<string> rows = new List<string>();
 		// Loads a text asset from Resources; the path is given without its file extension.
-		TextAsset textAsset = Resources.Load(_str, typeof(TextAsset)) as TextAsset;
+		TextAsset textAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
 		string text = textAsset.text;
 		// Carriage returns are stripped first so Windows line endings leave no stray character at
 		// each line end.
 		text = text.Replace("\r", string.Empty);
 		// A trailing newline yields a final empty entry in the list.
-		string[] array = text.Split(new char[]
+		string[] lines = text.Split(new char[]
 		{
 			GlobalDefine.Data_Line_Symbol
 		});
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < lines.Length; i++)
 		{
-			list.Add(array[i]);
+			rows.Add(lines[i]);
 		}
-		return list;
+		return rows;
 	}
 }

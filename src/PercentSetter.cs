@@ -11,8 +11,8 @@ public class PercentSetter : MonoBehaviour
     //slider的OnValueChange事件调用
     public void percentChanged()
     {
-        UILabel text = gameObject.GetComponent<UILabel>();
-        if (text == null)
+        UILabel label = gameObject.GetComponent<UILabel>();
+        if (label == null)
         {
             Debug.LogError("text is null, can not set value for text.");
             return;
@@ -22,11 +22,11 @@ public class PercentSetter : MonoBehaviour
             float fillAmount = UIProgressBar.current.value;
             if (transform.parent.parent.name == acc || transform.parent.parent.name == speedGroup)
             { 
-                text.text = "" + Mathf.RoundToInt(fillAmount * FourProperty.FULLVALUEACC);
+                label.text = "" + Mathf.RoundToInt(fillAmount * FourProperty.FULLVALUEACC);
             }
             else
             {
-                text.text = "" + Mathf.RoundToInt(fillAmount * FourProperty.FULLVALUE);
+                label.text = "" + Mathf.RoundToInt(fillAmount * FourProperty.FULLVALUE);
             }
         }
     }

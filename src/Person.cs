@@ -16,8 +16,8 @@ public class Person : MonoBehaviour
 
     void Start()
     {
-        Transform personTransform = personShadow.gameObject.transform;
-        Vector3 shadowPosition = personTransform.position;
+        Transform shadowTransform = personShadow.gameObject.transform;
+        Vector3 shadowPosition = shadowTransform.position;
         Vector3 screenPoint = cameraNGUI.WorldToScreenPoint(shadowPosition);
         screenPoint.z = gameObject.transform.localPosition.z;
         Vector3 worldPoint = camera3D.ScreenToWorldPoint(screenPoint);

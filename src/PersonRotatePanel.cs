@@ -4,7 +4,7 @@ using UnityEngine;
 //在player预设上
 public class PersonRotatePanel : MonoBehaviour
 {
-    UIEventListener l;
+    UIEventListener listener;
     public Person person;
 
     public GameObject leftArrowButton;
@@ -20,8 +20,8 @@ public class PersonRotatePanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        l = UIEventListener.Get(gameObject);
-        l.onDrag += onDrag;
+        listener = UIEventListener.Get(gameObject);
+        listener.onDrag += onDrag;
 
         if (leftArrowButton != null)
         {
@@ -54,9 +54,9 @@ public class PersonRotatePanel : MonoBehaviour
 
         Transform personTrans = person.gameObject.transform;
 
-        Vector3 trans = personTrans.eulerAngles;
-        trans.y += dX * -2f;
-        personTrans.eulerAngles = trans;
+        Vector3 angles = personTrans.eulerAngles;
+        angles.y += dX * -2f;
+        personTrans.eulerAngles = angles;
     }
 
     //因为unity的bug，模型第一个皮肤在右方向多，所以对应图片在左边

@@ -243,10 +243,10 @@ public class Platform : MonoBehaviour
     {
     }
 
-    public void AddOffLineTime(string OffLineTime)
+    public void AddOffLineTime(string offLineTime)
     {
-        Debug.LogError("offLineTime:" + OffLineTime);
-        offLineTimeEnergy = long.Parse(OffLineTime) / 1000;
+        Debug.LogError("offLineTime:" + offLineTime);
+        offLineTimeEnergy = long.Parse(offLineTime) / 1000;
     }
 
     #region IronSource

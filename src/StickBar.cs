@@ -37,13 +37,11 @@ public class StickBar : MonoBehaviour
 	{
 		uiLabel.text = info + "\n";
 		// Input.touches is empty without touch input, so only the header line shows.
-		Touch[] touches = Input.touches;
-		foreach (Touch touch in touches)
+		foreach (Touch touch in Input.touches)
 		{
 			int fingerId = touch.fingerId;
 			Vector2 position = touch.position;
-			string text = uiLabel.text;
-			uiLabel.text = text + "fingerId:" + fingerId + "  position:" + position + "  touch.phase:" + touch.phase + "\n";
+			uiLabel.text = uiLabel.text + "fingerId:" + fingerId + "  position:" + position + "  touch.phase:" + touch.phase + "\n";
 		}
 	}
 }

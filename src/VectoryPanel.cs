@@ -71,7 +71,7 @@ public class VectoryPanel : MonoBehaviour {
 	{
 		gameObject.SetActive(true);
 		UIPlayTween tweenPlayer = gameObject.GetComponent<UIPlayTween>();
-		if((bool)Audio.instance)
+		if(Audio.instance)
 		{
 			Audio.instance.playSound(Audio.STATE_AUDIO_NAME.WIN);
 		}
