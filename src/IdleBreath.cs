@@ -99,7 +99,7 @@ public class IdleBreath : PlayerState
 			this.fixRunSpeedInNextRun(0.35f);
 			// Homing is asked of the referee a tenth of a second later, after this state's run has
 			// been set up.
-			Match.addDelayTask(delegate(object arg)
+			Match.addDelayTask(delegate(object o)
 			{
                 player.getMatch().referee.playerHoming(player);
 			}, 0.1f);
@@ -118,7 +118,7 @@ public class IdleBreath : PlayerState
 	{
 		base.handleBallFall(e);
 		Player player = this.getPlayer();
-		Match.addDelayTask(delegate(object arg)
+		Match.addDelayTask(delegate(object o)
 		{
 			player.getMatch().referee.playerHoming(player);
 		}, 0.1f);

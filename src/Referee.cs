@@ -34,7 +34,7 @@ public class Referee : MatchBehavior {
 		
 		//添加动画
 		Match.addDelayTask(
-			delegate (System.Object Object)
+			delegate (System.Object o)
 			{
 				// Runs one second after Start. Until then initOk is false and head turning does
 				// nothing.
@@ -162,7 +162,7 @@ public class Referee : MatchBehavior {
 			}
 			
 			Match.addDelayTask(
-				delegate (System.Object Object)
+				delegate (System.Object o)
 				{
 					// The arm raised depends on the scorer's half, and it plays 0.5 s after the
 					// point.
@@ -239,7 +239,7 @@ public class Referee : MatchBehavior {
 				if(gameIsOver(match))
 				{
 					Match.addDelayTask(
-						delegate (System.Object Object)
+						delegate (System.Object o)
 						{
 							match.gameOver();
 						},
@@ -265,7 +265,7 @@ public class Referee : MatchBehavior {
 			{
 				// Otherwise the next rally starts 0.6 s later with the scorer serving.
 				Match.addDelayTask(
-					delegate (System.Object Object)
+					delegate (System.Object o)
 					{
 						Team serveTeam = nextServeTeam;
 						//球权为空，只能红方开球了

@@ -34,7 +34,7 @@ public class ResumeButton : MonoBehaviour {
 		float delay = 0.4f;
 		
 		Match.addDelayTask(
-			delegate (System.Object Object)
+			delegate (System.Object o)
 			{
 				stage.resumeGame();
 			},

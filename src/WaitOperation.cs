@@ -168,7 +168,7 @@ public class WaitOperation : PlayerState
 					animationLength -= 0.1f;
 					ani.CrossFade(JUMP_UP);
 					ignoreInput = true;
-					Match.addDelayTask((arg) => {
+					Match.addDelayTask((o) => {
 						if(isStateEntered())
 						{
                             ignoreInput = false;
